@@ -467,7 +467,7 @@ namespace MeldeRixCore
 			{
 				// The last path segment is the folder name; the share folder is matched only by
 				// exact name.
-				int Index=subdirectory.LastIndexOf('\\')+1;
+				int Index=subdirectory.LastIndexOf(Path.DirectorySeparatorChar)+1;
 				if (!subdirectory.Substring(Index).Equals(User.GetShareFolder()))
 				{
 					dirXml.WriteStartElement("category");
@@ -535,7 +535,7 @@ namespace MeldeRixCore
 		private void ProcessFile(string path, bool FullContents, XmlTextWriter dirXml)
 		{
 			string contents=null;
-			int index = path.LastIndexOf('\\')+1;
+			int index = path.LastIndexOf(Path.DirectorySeparatorChar)+1;
 
 			// Full contents keep the whole .url file for sync; otherwise only the address is kept.
 			if (FullContents) //for sync
@@ -730,10 +730,10 @@ namespace MeldeRixCore
 							case "renameurl":
 								// A rename calls EditBookmark on the new path, so the file keeps
 								// its name and only the address is rewritten.
-								EditBookmark(newtemp,newvalue);
+								EditBookmark(newtemp,ExtractURL(newvalue));
 								break;
 							case "updateurl":
-								EditBookmark(current,newvalue);
+								EditBookmark(current,ExtractURL(newvalue));
 								break;
 							case "addcategory":
 								AddCategory(current);

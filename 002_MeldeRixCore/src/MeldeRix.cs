@@ -607,7 +607,7 @@ namespace MeldeRixCore
 		}
 		public ServerResponse SendObvotorInvite(string Invitees, string InviteNotes)
 		{
-			return WS.SendObvotorInvite(User, Invitees, InviteNotes);
+			return WS.SendSkymarksInvite(User, Invitees, InviteNotes);
 		}
 #region Proccessors
 		/// <summary>
