@@ -13,9 +13,19 @@ namespace MeldeRixCore.WebServiceProxy
 	[WebServiceBinding(Name="SkyMarksSoap", Namespace="http://tempuri.org/")]
 	public class SkyMarks : SoapHttpClientProtocol
 	{
+		private static string url;
+
+		// Read before the base class starts: once System.Web.Services is loaded, Mono's
+		// configuration no longer sees the program's appSettings.
+		static SkyMarks()
+		{
+			url = ConfigurationManager.AppSettings["MeldeRixCore.WebServiceProxy.SkyMarks"];
+		}
+
 		public SkyMarks()
 		{
-			this.Url = ConfigurationManager.AppSettings["MeldeRixCore.WebServiceProxy.SkyMarks"];
+			if (url != null)
+				this.Url = url;
 		}
 
 		[SoapDocumentMethod("http://tempuri.org/Login", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Wrapped)]
