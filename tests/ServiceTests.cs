@@ -16,10 +16,10 @@ namespace Tests
 	{
 		public static SkyMarksServer.Program Server;
 
-		public static void StartServer()
+		public static void StartServer(string latest = "0.0.0.0", string minimum = "0.0.0.0")
 		{
 			string users = Path.Combine(Path.GetDirectoryName(typeof(ServiceTests).Assembly.Location), "../../../stubs/SkyMarksServer/users.txt");
-			Server = SkyMarksServer.Program.Start(new string[] { "127.0.0.1", "18080", "2.0", "1.0", users });
+			Server = SkyMarksServer.Program.Start(new string[] { "127.0.0.1", "18080", latest, minimum, users });
 		}
 
 		[SetUp]
@@ -163,6 +163,8 @@ namespace Tests
 		[Test]
 		public void VersionCheckComparesWithLatestAndMinimum()
 		{
+			Server.Stop();
+			StartServer("2.0", "1.0");
 			UserInfo alice = Account("alice", "secret1");
 			WebServiceInterface ws = new WebServiceInterface(alice);
 			Assert.AreEqual("ok", ws.VersionCheck("2.0.0.0").Message);

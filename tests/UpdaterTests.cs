@@ -45,7 +45,9 @@ namespace Tests
 			dnl.TargetFile = target;
 			dnl.ProgressCallback += delegate(int done, int total) { lastDone = done; lastTotal = total; };
 			dnl.CompleteCallback += delegate(byte[] data) { completed = data; };
-			dnl.Download();
+			Thread download = new Thread(new ThreadStart(dnl.Download));
+			download.Start();
+			Assert.IsTrue(download.Join(10000));
 			server.Join(5000);
 			listener.Close();
 

@@ -263,7 +263,7 @@ namespace MeldeRix
 		{
 			if (txtUser.Text.Trim().Length<1 || txtPwd.Text.Trim().Length<1)
 			{
-				MessageBox.Show(this, "Please enter both your username and password","Login Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
+				System.Windows.Forms.MessageBox.Show(this, "Please enter both your username and password","Login Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 			}
 			else
 			{

@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Windows.Forms;
+using MeldeRix;
+using MeldeRixCore;
+using NUnit.Framework;
+
+namespace Tests
+{
+	/// <summary>The client's windows, under Xvfb, against the sync service's stand-in.</summary>
+	[TestFixture]
+	public class ClientTests
+	{
+		[SetUp]
+		public void Start()
+		{
+			ServiceTests.StartServer();
+		}
+
+		[TearDown]
+		public void Stop()
+		{
+			ServiceTests.Server.Stop();
+		}
+
+		static void Opens(Form form)
+		{
+			form.Show();
+			Application.DoEvents();
+			Assert.IsTrue(form.Visible, form.Name);
+			form.Close();
+			form.Dispose();
+		}
+
+		[Test]
+		public void EveryWindowOpensWithItsResources()
+		{
+			string fav;
+			MeldeRixCore.MeldeRix sky = ServiceTests.Computer("alice", "secret1", out fav);
+			new MeldeRixCore.MessageBox().ClearAll();
+			new MeldeRixCore.MessageBox().ProcessMessages("<?xml version=\"1.0\"?><skymark><transaction/><messages><message id=\"1\" type=\"201\" status=\"new\" timestamp=\"638000000000000000\">"
+				+ "<title>Invite</title><text>Join</text><custom1>bob</custom1><custom2>4</custom2></message></messages></skymark>");
+			MessageWin messages = new MessageWin(sky);
+			Assert.AreEqual("bob", Ui.Get<Label>(messages, "labFrom").Text);
+			Assert.IsNotNull(Ui.Get<PictureBox>(messages, "picBtnNext").Image);
+			Opens(messages);
+			new MeldeRixCore.MessageBox().ClearAll();
+			Opens(new CheckURL(sky));
+			Opens(new ErrLogin(sky.User));
+			Opens(new frmShare(sky, 1));
+			Opens(new Login(sky.User));
+			Opens(new FirstSync());
+			Opens(new FirstPrefs(sky.User));
+			Opens(new ChangePassword(sky, sky.User));
+		}
+
+		[Test]
+		public void MainWindowFinishesItsStartUp()
+		{
+			string fav;
+			ServiceTests.Computer("alice", "secret1", out fav);
+			TestEnv.WriteUrl(Path.Combine(fav, "Sports/Bike.url"), "http://bike.example/");
+			miniGUI.usr = new UserInfo();
+			Assert.IsTrue(miniGUI.usr.Populate());
+			miniGUI.DoStartUpSequence = true;
+			miniGUI window = new miniGUI("full");
+			window.Init();
+			window.Show();
+			Assert.IsTrue(Ui.Pump(() => !miniGUI.DoStartUpSequence, 15000), "start-up ends");
+			Assert.IsFalse(Ui.Get<Panel>(window, "pnlStartup").Visible);
+			Assert.AreEqual(101, window.Height, "starts shrunk");
+			StringAssert.Contains("<name>Bike</name>", new WebServiceInterface(miniGUI.usr).GetStructure(miniGUI.usr).Message, "the first sync reached the service");
+			window.Dispose();
+		}
+
+		[Test]
+		public void LoginRegistersThisComputer()
+		{
+			Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Skymarks").Close();
+			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Skymarks");
+			UserInfo user = new UserInfo();
+			Assert.IsFalse(user.Populate());
+			Login login = new Login(user);
+			login.Show();
+			Ui.Type(login, "txtUser", "alice");
+			Ui.Type(login, "txtPwd", "wrong");
+			Ui.Click(login, "AbtnLogin_Click");
+			Assert.IsTrue(Ui.Pump(() => Ui.Get<Label>(login, "lblError").Text != "", 10000));
+			Assert.AreEqual("Incorrect Login", Ui.Get<Label>(login, "lblError").Text);
+			Ui.Type(login, "txtPwd", "secret1");
+			Ui.Click(login, "AbtnLogin_Click");
+			Assert.IsTrue(Ui.Pump(() => !login.Visible, 10000), "closes after the login");
+			UserInfo saved = new UserInfo();
+			Assert.IsTrue(saved.Populate());
+			Assert.AreEqual("alice", saved.GetUser());
+			Assert.AreEqual(saved.GetMd5Sum("alicesecret1"), saved.GetPassword());
+			Assert.IsFalse(new WebServiceInterface(saved).Poll(saved).IsError, "a registered client ID");
+		}
+
+		[Test]
+		public void SearchFindsBookmarksInTheFavoritesFolder()
+		{
+			string fav;
+			MeldeRixCore.MeldeRix sky = ServiceTests.Computer("alice", "secret1", out fav);
+			TestEnv.WriteUrl(Path.Combine(fav, "Sports/Mountain Bike.url"), "http://bike.example/");
+			TestEnv.WriteUrl(Path.Combine(fav, "News.url"), "http://paper.example/");
+			System.Collections.ArrayList results = sky.SearchBookmarks("bike", true, true);
+			Assert.AreEqual(1, results.Count);
+			Assert.AreEqual("Mountain Bike", ((ClientSearchResult)results[0]).Name);
+			Assert.AreEqual("http://bike.example/", ((ClientSearchResult)results[0]).URL);
+		}
+
+		[Test]
+		public void CheckUrlFindsAndRemovesABrokenLink()
+		{
+			string fav;
+			MeldeRixCore.MeldeRix sky = ServiceTests.Computer("alice", "secret1", out fav);
+			string good = "http://127.0.0.1:" + UpdaterTests.FreePort() + "/";
+			HttpListener listener = new HttpListener();
+			listener.Prefixes.Add(good);
+			listener.Start();
+			listener.BeginGetContext(delegate(IAsyncResult ar) { listener.EndGetContext(ar).Response.Close(); }, null);
+			TestEnv.WriteUrl(Path.Combine(fav, "Good.url"), good);
+			TestEnv.WriteUrl(Path.Combine(fav, "Dead/Refused.url"), "http://127.0.0.1:" + UpdaterTests.FreePort() + "/");
+			CheckURL check = new CheckURL(sky);
+			check.Show();
+			Ui.Click(check, "abtnCheck_Click");
+			Button remove = Ui.Get<Button>(check, "abtnRemove");
+			Assert.IsTrue(Ui.Pump(() => remove.Enabled, 20000), "the scan ends");
+			listener.Close();
+			ListBox found = Ui.Get<ListBox>(check, "list404");
+			Assert.AreEqual(1, found.Items.Count);
+			Assert.AreEqual("Dead\\Refused", found.Items[0]);
+			Ui.Click(check, "abtnRemove_Click");
+			Assert.IsFalse(File.Exists(Path.Combine(fav, "Dead/Refused.url")));
+			Assert.IsTrue(File.Exists(Path.Combine(fav, "Good.url")));
+			check.Dispose();
+		}
+	}
+}
