@@ -327,7 +327,7 @@ namespace MeldeRix
 		private void abtnClose_Click(object sender, System.EventArgs e)
 		{
 			StopThreads();
-			this.Dispose();
+			this.Close();
 		}
 	}
 }

@@ -122,6 +122,7 @@ namespace MeldeRix
 			this.linkRegister.TabStop = true;
 			this.linkRegister.Text = "click here now.";
 			this.linkRegister.VisitedLinkColor = System.Drawing.Color.Navy;
+			this.linkRegister.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkRegister_LinkClicked);
 			this.label1.BackColor = System.Drawing.Color.Transparent;
 			this.label1.ForeColor = System.Drawing.Color.Black;
 			this.label1.Location = new System.Drawing.Point(16, 40);
@@ -152,6 +153,7 @@ namespace MeldeRix
 			this.txtPwd.Size = new System.Drawing.Size(112, 20);
 			this.txtPwd.TabIndex = 1;
 			this.txtPwd.Text = "";
+			this.txtPwd.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtPwd_KeyPress);
 			this.label4.Font = new System.Drawing.Font("Tahoma", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.label4.ForeColor = System.Drawing.Color.SteelBlue;
 			this.label4.Location = new System.Drawing.Point(16, 8);
@@ -170,6 +172,7 @@ namespace MeldeRix
 			this.linkForgetPWD.TabStop = true;
 			this.linkForgetPWD.Text = "Forgot Password?";
 			this.linkForgetPWD.VisitedLinkColor = System.Drawing.Color.Navy;
+			this.linkForgetPWD.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkForgetPWD_LinkClicked);
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.BackColor = System.Drawing.Color.White;
 			this.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("$this.BackgroundImage")));
@@ -342,7 +345,7 @@ namespace MeldeRix
 		private void abtnCancel_Click_1(object sender, System.EventArgs e)
 		{
 			miniGUI.PopupCancel = true;
-			this.Dispose();
+			this.Close();
 		}
 
 	}

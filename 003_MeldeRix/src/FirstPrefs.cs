@@ -79,7 +79,7 @@ namespace MeldeRix
 			this.updnPoll.Size = new System.Drawing.Size(48, 21);
 			this.updnPoll.TabIndex = 2;
 			this.updnPoll.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-			this.labminutes.Location = new System.Drawing.Point(216, 94);
+			this.labminutes.Location = new System.Drawing.Point(226, 94);
 			this.labminutes.Name = "labminutes";
 			this.labminutes.Size = new System.Drawing.Size(60, 16);
 			this.labminutes.Text = "minutes";

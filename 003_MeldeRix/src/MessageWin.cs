@@ -362,7 +362,7 @@ namespace MeldeRix{
 			// Character 27 is Escape. It closes the form from either the form or the message box.
 			if (e.KeyChar == (char)27)
 			{
-				this.Dispose();
+				this.Close();
 			}
 		}
 
@@ -370,7 +370,7 @@ namespace MeldeRix{
 		{
 			if (e.KeyChar == (char)27)
 			{
-				this.Dispose();
+				this.Close();
 			}
 		}
 
@@ -607,7 +607,7 @@ namespace MeldeRix{
 			System.Diagnostics.Process updaterProcess = new System.Diagnostics.Process();
 			try
 			{
-				updaterProcess.StartInfo.FileName = Application.StartupPath + "\\SkymarksUpdater.exe";
+				updaterProcess.StartInfo.FileName = Application.StartupPath + "\\ObvotorUpdater.exe";
 				System.Diagnostics.Process thisProc = System.Diagnostics.Process.GetCurrentProcess();
 				// The updater receives this process's ID as its only argument. The application
 				// then exits so the updater can proceed.

@@ -1568,6 +1568,7 @@ namespace MeldeRix
             // 
             this.mnu_ctrlAbout.Index = 0;
             this.mnu_ctrlAbout.Text = "About Obvotor/Help";
+            this.mnu_ctrlAbout.Click += new System.EventHandler(this.mnuHelp_Click);
             // 
             // menuItem6
             // 
@@ -2768,6 +2769,10 @@ namespace MeldeRix
                 MeldeRixCore.Debugger.Write("begin startup full sync");
                 sky.BeginPoll(new AsyncCallback(EndPoll), null);
             }
+            else
+            {
+                StartupStep2();
+            }
         }
 
         private void StartupStep2()
@@ -2895,6 +2900,7 @@ namespace MeldeRix
             {
                 FlasherTimer.Start();
             }
+            popup.Start();
         }
 
  #region press link
@@ -2923,7 +2929,6 @@ namespace MeldeRix
 						spi.RaiseOtherProcess();
 						return;
 				}
-            }
 
 
             try
@@ -2968,6 +2973,7 @@ namespace MeldeRix
             Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(GlobalExceptionHandler);
             
             Application.Run(a);
+            }
         }
         public static void GlobalExceptionHandler(object sender, System.Threading.ThreadExceptionEventArgs e)
         {
