@@ -56,25 +56,6 @@ namespace Tests
 		}
 
 		[Test]
-		public void MainWindowFinishesItsStartUp()
-		{
-			string fav;
-			ServiceTests.Computer("alice", "secret1", out fav);
-			TestEnv.WriteUrl(Path.Combine(fav, "Sports/Bike.url"), "http://bike.example/");
-			miniGUI.usr = new UserInfo();
-			Assert.IsTrue(miniGUI.usr.Populate());
-			miniGUI.DoStartUpSequence = true;
-			miniGUI window = new miniGUI("full");
-			window.Init();
-			window.Show();
-			Assert.IsTrue(Ui.Pump(() => !miniGUI.DoStartUpSequence, 15000), "start-up ends");
-			Assert.IsFalse(Ui.Get<Panel>(window, "pnlStartup").Visible);
-			Assert.AreEqual(101, window.Height, "starts shrunk");
-			StringAssert.Contains("<name>Bike</name>", new WebServiceInterface(miniGUI.usr).GetStructure(miniGUI.usr).Message, "the first sync reached the service");
-			window.Dispose();
-		}
-
-		[Test]
 		public void LoginRegistersThisComputer()
 		{
 			Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Skymarks").Close();

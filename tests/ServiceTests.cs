@@ -18,7 +18,7 @@ namespace Tests
 
 		public static void StartServer(string latest = "0.0.0.0", string minimum = "0.0.0.0")
 		{
-			string users = Path.Combine(Path.GetDirectoryName(typeof(ServiceTests).Assembly.Location), "../../../stubs/SkyMarksServer/users.txt");
+			string users = Path.Combine(TestEnv.Repo, "stubs/SkyMarksServer/users.txt");
 			Server = SkyMarksServer.Program.Start(new string[] { "127.0.0.1", "18080", latest, minimum, users });
 		}
 
@@ -49,14 +49,21 @@ namespace Tests
 			return user;
 		}
 
-		/// <summary>A computer of the user: its own Favorites folder and settings, then MeldeRix.Init.</summary>
-		public static MeldeRixCore.MeldeRix Computer(string name, string password, out string fav)
+		/// <summary>The settings of a computer of the user: its own Favorites folder and client ID.</summary>
+		public static string Settings(string name, string password)
 		{
-			fav = TestEnv.NewFolder("fav");
+			string fav = TestEnv.NewFolder("fav");
 			TestEnv.SetFavorites(fav);
 			UserInfo user = Registered(name, password);
 			user.SetFavHome(fav);
 			user.Save();
+			return fav;
+		}
+
+		/// <summary>A computer of the user, as MeldeRix.Init reads it from its settings.</summary>
+		public static MeldeRixCore.MeldeRix Computer(string name, string password, out string fav)
+		{
+			fav = Settings(name, password);
 			MeldeRixCore.MeldeRix sky = new MeldeRixCore.MeldeRix();
 			Assert.IsTrue(sky.Init());
 			return sky;

@@ -15,11 +15,22 @@ namespace Tests
 	{
 		public static string Home = Environment.GetEnvironmentVariable("HOME");
 
+		public static string Repo = Path.Combine(Path.GetDirectoryName(typeof(TestEnv).Assembly.Location), "../../..");
+
+		/// <summary>The shell stand-in writes the Favorites value, the Run key and the default browser.</summary>
 		[SetUp]
 		public void Prepare()
 		{
 			Directory.SetCurrentDirectory(Path.GetDirectoryName(typeof(TestEnv).Assembly.Location));
-			SetFavorites(NewFolder("Favorites"));
+			System.Diagnostics.Process shell = System.Diagnostics.Process.Start("bash", "\"" + Repo + "/stubs/shell/prepare-shell.sh\" \"" + NewFolder("Favorites") + "\"");
+			shell.WaitForExit();
+			Assert.AreEqual(0, shell.ExitCode);
+		}
+
+		public static string BrowserLog()
+		{
+			string log = Path.Combine(Home, "browser.log");
+			return File.Exists(log) ? File.ReadAllText(log) : "";
 		}
 
 		public static void SetFavorites(string folder)
