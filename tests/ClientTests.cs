@@ -56,30 +56,6 @@ namespace Tests
 		}
 
 		[Test]
-		public void LoginRegistersThisComputer()
-		{
-			Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Skymarks").Close();
-			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Skymarks");
-			UserInfo user = new UserInfo();
-			Assert.IsFalse(user.Populate());
-			Login login = new Login(user);
-			login.Show();
-			Ui.Type(login, "txtUser", "alice");
-			Ui.Type(login, "txtPwd", "wrong");
-			Ui.Click(login, "AbtnLogin_Click");
-			Assert.IsTrue(Ui.Pump(() => Ui.Get<Label>(login, "lblError").Text != "", 10000));
-			Assert.AreEqual("Incorrect Login", Ui.Get<Label>(login, "lblError").Text);
-			Ui.Type(login, "txtPwd", "secret1");
-			Ui.Click(login, "AbtnLogin_Click");
-			Assert.IsTrue(Ui.Pump(() => !login.Visible, 10000), "closes after the login");
-			UserInfo saved = new UserInfo();
-			Assert.IsTrue(saved.Populate());
-			Assert.AreEqual("alice", saved.GetUser());
-			Assert.AreEqual(saved.GetMd5Sum("alicesecret1"), saved.GetPassword());
-			Assert.IsFalse(new WebServiceInterface(saved).Poll(saved).IsError, "a registered client ID");
-		}
-
-		[Test]
 		public void SearchFindsBookmarksInTheFavoritesFolder()
 		{
 			string fav;

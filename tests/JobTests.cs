@@ -66,9 +66,13 @@ namespace Tests
 			Login login = new Login(usr);
 			login.Show();
 			Ui.Type(login, "txtUser", "alice");
+			Ui.Type(login, "txtPwd", "wrong");
+			Ui.Click(login, "AbtnLogin_Click");
+			Assert.IsTrue(Ui.Pump(() => Ui.Get<Label>(login, "lblError").Text != "", 10000));
+			Assert.AreEqual("Incorrect Login", Ui.Get<Label>(login, "lblError").Text);
 			Ui.Type(login, "txtPwd", "secret1");
 			Ui.Click(login, "AbtnLogin_Click");
-			Assert.IsTrue(Ui.Pump(() => !login.Visible, 10000));
+			Assert.IsTrue(Ui.Pump(() => !login.Visible, 10000), "closes after the login");
 			FirstSync sync = new FirstSync();
 			sync.Show();
 			Ui.Get<RadioButton>(sync, "rbServer").Checked = true;
@@ -85,6 +89,8 @@ namespace Tests
 			UserInfo saved = new UserInfo();
 			Assert.IsTrue(saved.Populate());
 			Assert.AreEqual("alice", saved.GetUser());
+			Assert.AreEqual(saved.GetMd5Sum("alicesecret1"), saved.GetPassword());
+			Assert.IsFalse(new WebServiceInterface(saved).Poll(saved).IsError, "a registered client ID");
 			Assert.AreEqual("30", saved.GetSyncInterval());
 			Assert.IsTrue(saved.GetIsBroadBand());
 			Assert.IsNotNull(Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").GetValue("Skymarks"));
