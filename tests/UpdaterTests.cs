@@ -56,6 +56,48 @@ namespace Tests
 			Assert.AreEqual(installer.Length, completed.Length);
 			Assert.AreEqual(5000, lastDone);
 			Assert.AreEqual(5000, lastTotal);
+
+			// An error status ends the download as failed, and the form is told so.
+			listener = new HttpListener();
+			listener.Prefixes.Add(prefix);
+			listener.Start();
+			listener.BeginGetContext(delegate(IAsyncResult ar) {
+				HttpListenerResponse response = listener.EndGetContext(ar).Response;
+				response.StatusCode = 404;
+				response.Close();
+			}, null);
+			completed = new byte[1];
+			download = new Thread(new ThreadStart(dnl.Download));
+			download.Start();
+			Assert.IsTrue(download.Join(10000), "the download ends");
+			listener.Close();
+			Assert.IsFalse(UpdateHelper.DownloadSuccess);
+			Assert.IsNull(completed);
+		}
+
+		[Test]
+		public void TheFormClosesTheClientAndShowsAFailedDownloadOnItsOwnThread()
+		{
+			System.Diagnostics.Process client = System.Diagnostics.Process.Start("sleep", "60");
+			UpdateHelper.ParentID = client.Id;
+			System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				MeldeRix.Updater.App.WebDownloadForm form = new MeldeRix.Updater.App.WebDownloadForm();
+				Assert.IsTrue(client.WaitForExit(5000), "the client is closed");
+				Assert.IsNotNull(Ui.Get<Thread>(form, "UpdateThread"), "the download runs on the thread that Cancel stops");
+				form.Show();
+				System.Windows.Forms.Label error = Ui.Get<System.Windows.Forms.Label>(form, "LblError");
+				Assert.IsTrue(Ui.Pump(() => error.Text != "", 15000), "the name of the update server is not known here");
+				Assert.AreEqual("Error downloading update..", error.Text);
+				Assert.IsTrue(Ui.Get<System.Windows.Forms.PictureBox>(form, "picBtnUpdate").Enabled, "Update retries");
+				form.Dispose();
+			}
+			finally
+			{
+				System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false;
+				UpdateHelper.ParentID = 0;
+			}
 		}
 	}
 }

@@ -49,19 +49,20 @@ namespace MeldeRix.Updater
 			if (completeCallback!=null && DownloadUrl != "")
 			{
 				WebDownload wDownload = new WebDownload();
-				byte[] pData = wDownload.Download(DownloadUrl, progressCallback);
+				byte[] pData = null;
 				try
 				{
-					FileStream fs = new FileStream(TargetFile,FileMode.Create);
-					fs.Write(pData, 0, pData.Length);
-					fs.Close();
+					pData = wDownload.Download(DownloadUrl, progressCallback);
+					using (FileStream fs = new FileStream(TargetFile,FileMode.Create))
+						fs.Write(pData, 0, pData.Length);
 					UpdateHelper.DownloadSuccess = true;
-					completeCallback(pData);
 				}
 				catch(Exception)
 				{
 					UpdateHelper.DownloadSuccess = false;
 				}
+				//a failed download is handed on too, so that the form shows it and Update can retry
+				completeCallback(pData);
 			}//if
 		}
 

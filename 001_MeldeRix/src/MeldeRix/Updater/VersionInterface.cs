@@ -21,6 +21,9 @@ namespace MeldeRix.Updater
 
 		public ManualResetEvent allDone = new ManualResetEvent (false);
 
+		//what ended the download early, set by a callback that failed
+		private Exception error;
+
 		//start the download, blocking until the file is read
 		public byte[] Download (string url, DownloadProgressHandler progressCB)
 		{
@@ -38,7 +41,7 @@ namespace MeldeRix.Updater
 			//assign the callback
 			info.ProgressCallback += progressCB;
 			//using a custom object to share in both async calls, could use other methods
-			IAsyncResult ar = request.BeginGetResponse (new AsyncCallback (ResponseCallback), info);
+			IAsyncResult ar = request.BeginGetResponse (Guard (new AsyncCallback (ResponseCallback)), info);
 
 			//wait until the thread completes since we are just a sample app
 			//in a windows app this simplistic locking wouldn't be needed
@@ -46,6 +49,10 @@ namespace MeldeRix.Updater
 			//be used since the thread lifetimes would have to be
 			//independant from the UI thread lifetime
 			allDone.WaitOne ();
+
+			//a failed request or read leaves no file to hand back
+			if (error != null)
+				throw error;
 
 			//now we have a complete response, resize the array 
 			//and return it to the user, or do anything with it
@@ -61,6 +68,24 @@ namespace MeldeRix.Updater
 			}
 		}
 	
+		//an error status, a failed connection or a bad length throws on the callback's thread:
+		//the guard keeps it there and ends the wait, so that Download reports it
+		private AsyncCallback Guard (AsyncCallback callback)
+		{
+			return delegate (IAsyncResult ar)
+			{
+				try
+				{
+					callback (ar);
+				}
+				catch (Exception e)
+				{
+					error = e;
+					allDone.Set ();
+				}
+			};
+		}
+
 		//response async callback - when the response is actually recvd
 		void ResponseCallback (IAsyncResult ar)
 		{
@@ -95,7 +120,7 @@ namespace MeldeRix.Updater
 			info.ResponseStream = responseStream;
 
 			//queue an asynchronous stream read operation (max 2gb) but what are you doing out with a 2gb file
-			IAsyncResult r = responseStream.BeginRead (info.BufferRead, 0, BUFFER_SIZE, new AsyncCallback (ReadCallBack), info);
+			IAsyncResult r = responseStream.BeginRead (info.BufferRead, 0, BUFFER_SIZE, Guard (new AsyncCallback (ReadCallBack)), info);
 		}
 
 		//reading async callback, when stream read operation completes
@@ -125,7 +150,7 @@ namespace MeldeRix.Updater
 				if (info.ProgressCallback != null)
 					info.ProgressCallback (info.bytesProcessed, info.dataLength);
 				//queue another read operation
-				IAsyncResult ar = responseStream.BeginRead (info.BufferRead, 0, BUFFER_SIZE, new AsyncCallback (ReadCallBack), info);
+				IAsyncResult ar = responseStream.BeginRead (info.BufferRead, 0, BUFFER_SIZE, Guard (new AsyncCallback (ReadCallBack)), info);
 			}
 			else
 			{

@@ -40,6 +40,8 @@ namespace MeldeRix.Updater.App
 		{
 			InitializeComponent();
 			CenterToScreen();
+			//the download thread reports to the form through Invoke, which needs its window handle
+			CreateHandle();
 
 			doUpdate();
 		}
@@ -340,6 +342,12 @@ namespace MeldeRix.Updater.App
 
 		private void DownloadProgressCallback (int bytesSoFar, int totalBytes)
 		{
+			//called on the download thread: the controls are changed on the form's own thread
+			if (InvokeRequired)
+			{
+				Invoke (new DownloadProgressHandler (DownloadProgressCallback), new object[] { bytesSoFar, totalBytes });
+				return;
+			}
 			bytesDownloadedTextBox.Text = bytesSoFar.ToString ("#,##0");
 			if (totalBytes != -1)
 			{
@@ -357,6 +365,11 @@ namespace MeldeRix.Updater.App
 
 		private void DownloadCompleteCallback (byte[] dataDownloaded)
 		{
+			if (InvokeRequired)
+			{
+				Invoke (new DownloadCompleteHandler (DownloadCompleteCallback), new object[] { dataDownloaded });
+				return;
+			}
 			if (!progressBar.Visible)
 			{	
 				progressBar.Visible = true;
@@ -413,8 +426,8 @@ namespace MeldeRix.Updater.App
 			dnl.CompleteCallback += new DownloadCompleteHandler (DownloadCompleteCallback);
 			dnl.ProgressCallback += new DownloadProgressHandler (DownloadProgressCallback);
 
-			Thread thD = new Thread (new ThreadStart (dnl.Download));
-			thD.Start ();
+			UpdateThread = new Thread (new ThreadStart (dnl.Download));
+			UpdateThread.Start ();
 		}
 
 		private void Continue ()
