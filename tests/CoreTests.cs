@@ -43,6 +43,7 @@ namespace Tests
 			Assert.AreEqual("Bike", category.SelectSingleNode("bookmark/name").InnerText);
 			StringAssert.Contains("URL=http://bike.example/", category.SelectSingleNode("bookmark/contents").InnerText);
 			Assert.AreEqual(1, doc.SelectNodes("//category").Count, "the share folder is left out");
+			CollectionAssert.AreEquivalent(new string[] { "Sports", "Skymarks Shares" }, new Win32ClientUtil(user).ListDirs());
 		}
 
 		[Test]
@@ -66,6 +67,7 @@ namespace Tests
 			UserInfo user = TestEnv.NewUser(out fav);
 			TestEnv.WriteUrl(Path.Combine(fav, "Sports/Bike.url"), "http://old.example/");
 			TestEnv.WriteUrl(Path.Combine(fav, "Sports/Run.url"), "http://run.example/");
+			TestEnv.WriteUrl(Path.Combine(fav, "Sports/Cycle.url"), "http://cycle.example/");
 			Directory.CreateDirectory(Path.Combine(fav, "Old"));
 			Directory.CreateDirectory(Path.Combine(fav, "Empty"));
 			ArrayList list = new ArrayList();
@@ -76,9 +78,12 @@ namespace Tests
 			list.Add(Event(EventTypes.DeleteCategory, "Empty", "", ""));
 			list.Add(Event(EventTypes.UpdateCategory, "Renamed", "Old", ""));
 			list.Add(Event(EventTypes.AddBookmark, "..|Escaped", "", "[InternetShortcut]\r\nURL=http://evil.example/"));
+			list.Add(Event(EventTypes.UpdateBookmark, "Sports|Ride", "Sports|Cycle", "[InternetShortcut]\r\nURL=http://ride.example/"));
+			((SkyEvent)list[0]).SetSharedEvent(true);
 			string xml = new SyncManager().Events2Xml(list, "alice", "2", 0);
+			Assert.IsTrue(((SkyEvent)new SyncManager().Xml2Events(xml, user)[0]).GetSharedEvent(), "the shared flag travels");
 
-			Assert.AreEqual(7, new IEInterface(user).ProcessEvent(xml));
+			Assert.AreEqual(8, new IEInterface(user).ProcessEvent(xml));
 			string bike = File.ReadAllText(Path.Combine(fav, "Sports/Bike.url"));
 			StringAssert.Contains("URL=http://new.example/", bike);
 			Assert.AreEqual(1, bike.Split(new string[] { "URL=" }, StringSplitOptions.None).Length - 1, bike);
@@ -88,6 +93,8 @@ namespace Tests
 			Assert.IsFalse(Directory.Exists(Path.Combine(fav, "Empty")));
 			Assert.IsTrue(Directory.Exists(Path.Combine(fav, "Renamed")));
 			Assert.IsFalse(File.Exists(Path.Combine(Path.GetDirectoryName(fav), "Escaped.url")));
+			Assert.IsFalse(File.Exists(Path.Combine(fav, "Sports/Cycle.url")), "renamed");
+			StringAssert.Contains("URL=http://ride.example/", File.ReadAllText(Path.Combine(fav, "Sports/Ride.url")));
 		}
 
 		static SkyEvent Event(EventTypes type, string newName, string oldName, string contents)
@@ -126,6 +133,8 @@ namespace Tests
 			Assert.AreEqual("http://new.example/", IEInterface.ExtractURL(File.ReadAllText(Path.Combine(fav, "A.url"))));
 			Assert.IsFalse(File.Exists(Path.Combine(fav, "B.url")));
 			Assert.IsTrue(File.Exists(Path.Combine(fav, "C.url")));
+			StringAssert.Contains("<name>C</name>", user.GetCurrentStructure(), "the next diff starts from the replaced folder");
+			StringAssert.DoesNotContain("<name>B</name>", user.GetCurrentStructure());
 		}
 
 		[Test]
@@ -140,6 +149,23 @@ namespace Tests
 			ArrayList byUrl = new ClientSearch().Search(structure, "paper", false, true);
 			Assert.AreEqual("News", ((ClientSearchResult)byUrl[0]).Name);
 			Assert.AreEqual(0, new ClientSearch().Search(structure, "(", true, true).Count, "a bad pattern matches nothing");
+			string routes = Head + Bm("Route 7", "http://seven.example/") + Bm("Route 8", "http://eight.example/") + Tail;
+			ArrayList seven = new ClientSearch().Search(routes, "7", true, false);
+			Assert.AreEqual(1, seven.Count);
+			Assert.AreEqual("Route 7", ((ClientSearchResult)seven[0]).Name);
+
+			UserInfo user = new UserInfo();
+			user.SetCurrentStructure(Head + Bm("Notes (draft)", "http://notes.example/") + Tail);
+			Assert.AreEqual(1, new XmlOps(user).SearchXml("(draft", true).Count, "the term is searched as typed");
+		}
+
+		[Test]
+		public void GetBadUrlsListsTheAddressesWhoseHostIsUnknownAtEveryLevel()
+		{
+			UserInfo user = new UserInfo();
+			user.SetCurrentStructure(Head + Bm("Top", "http://top.invalid/") + "<category name=\"A\">" + Bm("Good", "http://127.0.0.1/")
+				+ "<category name=\"B\">" + Bm("Deep", "http://deep.invalid/x") + "</category>" + Bm("Good2", "http://127.0.0.1/") + "</category>" + Tail);
+			CollectionAssert.AreEquivalent(new string[] { "http://top.invalid/", "http://deep.invalid/x" }, new XmlOps(user).GetBadUrls());
 		}
 
 		[Test]
@@ -154,6 +180,7 @@ namespace Tests
 			Assert.AreEqual(555, unknown.ErrorCode);
 			Assert.AreEqual(666, new ServerResponse("ERROR:abc").ErrorCode);
 			Assert.AreEqual(666, new ServerResponse("ERROR").ErrorCode);
+			Assert.AreEqual(700, WebServiceInterface.ErrorCode("ERROR:700"));
 			ServerResponse ok = new ServerResponse("SUCCESS");
 			Assert.IsFalse(ok.IsError);
 			Assert.AreEqual("SUCCESS", ok.Message);

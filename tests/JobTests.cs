@@ -90,6 +90,7 @@ namespace Tests
 			Assert.IsTrue(saved.Populate());
 			Assert.AreEqual("alice", saved.GetUser());
 			Assert.AreEqual(saved.GetMd5Sum("alicesecret1"), saved.GetPassword());
+			StringAssert.DoesNotContain(saved.GetPassword(), Registry.CurrentUser.OpenSubKey(@"Software\Skymarks").GetValue("Pwd").ToString(), "kept encrypted");
 			Assert.IsFalse(new WebServiceInterface(saved).Poll(saved).IsError, "a registered client ID");
 			Assert.AreEqual("30", saved.GetSyncInterval());
 			Assert.IsTrue(saved.GetIsBroadBand());
@@ -162,7 +163,10 @@ namespace Tests
 			Ui.Get<DomainUpDown>(window, "updnPoll").Text = "120";
 			Ui.Get<RadioButton>(window, "rbBroadband").Checked = true;
 			System.Windows.Forms.Timer answer = Ui.Answer(f => f.Close());
+			string folder = Directory.GetCurrentDirectory();
+			Directory.SetCurrentDirectory(TestEnv.Home);
 			Ui.Click(window, "abtnApply_Click");
+			Directory.SetCurrentDirectory(folder);
 			answer.Stop();
 			UserInfo saved = new UserInfo();
 			Assert.IsTrue(saved.Populate());
@@ -170,7 +174,7 @@ namespace Tests
 			Assert.IsTrue(saved.GetIsBroadBand());
 			Assert.IsFalse(saved.GetCheckNewVersion());
 			Assert.IsTrue(saved.GetLaunchWithWindows());
-			StringAssert.Contains("skymarks.exe", (string)Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").GetValue("Skymarks"));
+			Assert.AreEqual("\"" + AppDomain.CurrentDomain.BaseDirectory + "Obvotor.exe\"", Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").GetValue("Skymarks"), "the program, wherever it was started from");
 			Ui.Get<CheckBox>(window, "chkStartup").Checked = false;
 			answer = Ui.Answer(f => f.Close());
 			Ui.Click(window, "abtnApply_Click");
@@ -241,6 +245,19 @@ namespace Tests
 			Assert.IsTrue(Ui.Pump(() => TestEnv.BrowserLog().Contains("/RecoverPassword.aspx"), 5000));
 			StringAssert.Contains(user.GetSkyURL(), TestEnv.BrowserLog());
 			login.Dispose();
+
+			RegistryKey command = Registry.ClassesRoot.OpenSubKey(@"HTTP\shell\open\command");
+			string browser = (string)command.GetValue(null);
+			command.Close();
+			Registry.ClassesRoot.DeleteSubKeyTree(@"HTTP\shell\open\command");
+			try
+			{
+				Assert.AreEqual("", new Win32ClientUtil(user).getDefaultBrowser(), "no browser registered");
+			}
+			finally
+			{
+				Registry.ClassesRoot.CreateSubKey(@"HTTP\shell\open\command").SetValue(null, browser);
+			}
 		}
 
 		[Test]

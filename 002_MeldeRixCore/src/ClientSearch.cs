@@ -83,8 +83,7 @@ namespace MeldeRixCore
 		private void SearchCategory(string input,string sourceDir, string targetDir, XmlNode thisNode, ArrayList Results, bool MatchName, bool MatchURL)
 		{
 			// Stripping characters before building the regex keeps the term from carrying escapes
-			// or quantifiers, but it also removes every digit 7, so a search for "7" becomes empty
-			// and matches everything.
+			// or quantifiers.
 			input = input.Replace("\\","");
 			input = input.Replace("?","");
 			input = input.Replace("~","");
@@ -93,7 +92,6 @@ namespace MeldeRixCore
 			input = input.Replace("/","");
 			input = input.Replace("!","");
 			input = input.Replace("%","");
-			input = input.Replace("7","");
 
 			string name, url;
 			string dirName;

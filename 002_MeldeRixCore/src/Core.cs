@@ -258,8 +258,8 @@ namespace MeldeRixCore
 				// in the file is replaced, not only the URL= line.
 				string oldUrl=getURL(fileName);
 				string fileContents=sr.ReadToEnd();
-				fileContents=fileContents.Replace(oldUrl,newUrl);
 				fs.Close(); 
+				fileContents=fileContents.Replace(oldUrl,newUrl);
 
 				// Truncate then rewrite replaces the whole file with the edited text.
 				FileStream file = new FileStream(fileName,FileMode.Truncate, FileAccess.ReadWrite); 
@@ -367,9 +367,9 @@ namespace MeldeRixCore
 
 		public void OnRenamed(object source, System.IO.RenamedEventArgs e)
 		{
-			// Any path containing the share folder name is ignored, so subscriptions written there
-			// never raise events.
-			if (e.FullPath.IndexOf(User.GetShareFolder())>-1)
+			// Any path inside the share folder is ignored, so subscriptions written there never
+			// raise events.
+			if (IsUnder(e.FullPath, User.GetFavHome() + "\\" + User.GetShareFolder()))
 			{
 				Debugger.Write("** Suppressed event in shared folder **");
 				return;
@@ -379,7 +379,7 @@ namespace MeldeRixCore
 		private void OnChanged(object source, System.IO.FileSystemEventArgs e)
 		{
 			Debugger.Write("FS EVENT DETECTED");
-			if (e.FullPath.IndexOf(User.GetShareFolder())>-1)
+			if (IsUnder(e.FullPath, User.GetFavHome() + "\\" + User.GetShareFolder()))
 			{
 				Debugger.Write("** Suppressed event in shared folder **");
 				return;
@@ -728,9 +728,10 @@ namespace MeldeRixCore
 								DeleteBookmark(current);
 								break;
 							case "renameurl":
-								// A rename calls EditBookmark on the new path, so the file keeps
-								// its name and only the address is rewritten.
-								EditBookmark(newtemp,ExtractURL(newvalue));
+								// The file moves from the old name (the second child) to the new one,
+								// if they differ, and gets the new address there.
+								RenameBookmark(newtemp,current);
+								EditBookmark(current,ExtractURL(newvalue));
 								break;
 							case "updateurl":
 								EditBookmark(current,ExtractURL(newvalue));
@@ -820,9 +821,10 @@ namespace MeldeRixCore
 				{
 					return true;
 				}
-				// The baseline is set to the pre-change local state before the events are applied.
-				User.SetCurrentStructure(newStructure);
 				ProcessEvent(ieresult); 
+				// The baseline is the folder as the applied events left it, so the next diff does
+				// not send them back as local edits.
+				User.RefreshCurrentStructure();
 			}
 			catch(Exception e)
 			{

@@ -22,22 +22,22 @@ namespace MeldeRixCore
 		{
 			try
 			{
-				WriteLog(str);
+				return WriteLog(str);
 			}
 			catch(Exception)
 			{
 				return false;
 			}
-			return true;
 		}
 		public static bool WriteLog(string text)
 		{
 			try
 			{
-				StreamWriter sw = File.AppendText(LogFile);
-				sw.Write(DateTime.Now.ToString() + ": ");
-				sw.WriteLine(text);
-				sw.Close();
+				using (StreamWriter sw = File.AppendText(LogFile))
+				{
+					sw.Write(DateTime.Now.ToString() + ": ");
+					sw.WriteLine(text);
+				}
 			}
 			catch (Exception)
 			{
@@ -49,11 +49,10 @@ namespace MeldeRixCore
 		{
 			try
 			{
-				StreamReader sr = File.OpenText(LogFile);
-				string output;
-				output = sr.ReadToEnd();
-				sr.Close();
-				return output;
+				using (StreamReader sr = File.OpenText(LogFile))
+				{
+					return sr.ReadToEnd();
+				}
 			}
 			catch(Exception)
 			{

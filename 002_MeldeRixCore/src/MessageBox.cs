@@ -40,6 +40,7 @@ namespace MeldeRixCore
 				sm.Message = mrk.GetValue("Message").ToString();
 				sm.Custom1 = mrk.GetValue("Custom1").ToString();
 				sm.Custom2 = mrk.GetValue("Custom2").ToString();
+				mrk.Close();
 				// SkyMessage is assigned field by field without new, so it is a value type; Add
 				// boxes a copy, which lets sm be reused on the next pass.
 				al.Add(sm);
@@ -60,6 +61,7 @@ namespace MeldeRixCore
 			sm.Message = mrk.GetValue("Message").ToString();
 			sm.Custom1 = mrk.GetValue("Custom1").ToString();
 			sm.Custom2 = mrk.GetValue("Custom2").ToString();
+			mrk.Close();
 
 			return sm;
 		}
@@ -74,6 +76,7 @@ namespace MeldeRixCore
 			mrk.SetValue("Message", sm.Message);
 			mrk.SetValue("Custom1", sm.Custom1);
 			mrk.SetValue("Custom2", sm.Custom2);
+			mrk.Close();
 
 		}
 		public void DeleteMessage(string ID)

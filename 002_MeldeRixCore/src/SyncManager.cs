@@ -31,66 +31,67 @@ namespace MeldeRixCore
 			xml.WriteStartElement("transaction");
 			xml.WriteAttributeString("userid", UserName);
 			xml.WriteAttributeString("clientid", ClientID);
-			xml.WriteAttributeString("timestamp", "0");
+			xml.WriteAttributeString("timestamp", EventTime.ToString());
 			
 			//Iterate through the events and construct the XML tree structure
 			for( int i = 0; i < Events.Count; i++ )
 			{
 				xml.WriteStartElement("event");
+				string shared = ((SkyEvent)Events[i]).GetSharedEvent().ToString().ToLower();
 				switch( ((SkyEvent)Events[i]).GetTheType() )
 				{
 					case EventTypes.AddCategory:
 						xml.WriteAttributeString("operation", "add");
 						xml.WriteAttributeString("target", "category");
-						xml.WriteAttributeString("shared", "false");
+						xml.WriteAttributeString("shared", shared);
 						break;
 
 					case EventTypes.AddBookmark:
 						xml.WriteAttributeString("operation", "add");
 						xml.WriteAttributeString("target", "url");
-						xml.WriteAttributeString("shared", "false");
+						xml.WriteAttributeString("shared", shared);
 						break;
 
 					case EventTypes.AddShare:
 						xml.WriteAttributeString("operation", "add");
 						xml.WriteAttributeString("target", "share");
-						xml.WriteAttributeString("shared", "false");
+						xml.WriteAttributeString("shared", shared);
 						break;
 
 					case EventTypes.DeleteCategory:
 						xml.WriteAttributeString("operation", "delete");
 						xml.WriteAttributeString("target", "category");
-						xml.WriteAttributeString("shared", "false");
+						xml.WriteAttributeString("shared", shared);
 						break;
 
 					case EventTypes.DeleteBookmark:
 						xml.WriteAttributeString("operation", "delete");
 						xml.WriteAttributeString("target", "url");
-						xml.WriteAttributeString("shared", "false");
+						xml.WriteAttributeString("shared", shared);
 						break;
 
 					case EventTypes.DeleteShare:
 						xml.WriteAttributeString("operation", "delete");
 						xml.WriteAttributeString("target", "share");
-						xml.WriteAttributeString("shared", "false");
+						xml.WriteAttributeString("shared", shared);
 						break;
 
 					case EventTypes.UpdateCategory:
 						xml.WriteAttributeString("operation", "rename");
 						xml.WriteAttributeString("target", "category");
-						xml.WriteAttributeString("shared", "false");
+						xml.WriteAttributeString("shared", shared);
 						break;
 
 					case EventTypes.UpdateBookmark:
 						xml.WriteAttributeString("operation", "rename");
 						xml.WriteAttributeString("target", "url");
-						xml.WriteAttributeString("shared", "false");
+						xml.WriteAttributeString("shared", shared);
 						break;
 
 					case EventTypes.UpdateShare:
 						xml.WriteAttributeString("operation", "rename");
 						xml.WriteAttributeString("target", "share");
-						xml.WriteAttributeString("shared", "false");
+						xml.WriteAttributeString("shared", shared);
 						break;
 				}
 				xml.WriteElementString("newname", ((SkyEvent)Events[i]).GetNewName());

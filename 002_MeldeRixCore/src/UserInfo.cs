@@ -86,7 +86,8 @@ namespace MeldeRixCore
 			RegistryKey reg = Registry.CurrentUser.OpenSubKey( "Software", true );
 			RegistryKey skey = reg.CreateSubKey( "Skymarks" );
 			if( this.User != null ) skey.SetValue( "User", User );
-			if( this.Password != null ) skey.SetValue( "Pwd" , Password );
+			// The password hash logs in as it is, so it is kept encrypted for this Windows user.
+			if( this.Password != null ) skey.SetValue( "Pwd" , Convert.ToBase64String( ProtectedData.Protect( Encoding.Unicode.GetBytes( Password ), null, DataProtectionScope.CurrentUser ) ) );
 			skey.SetValue( "ClientID" , ClientID );
 			if( SyncInterval != null ) skey.SetValue( "SyncInterval", SyncInterval );
 			if( CleanInterval != null ) skey.SetValue( "CleanInterval", CleanInterval );
@@ -96,6 +97,9 @@ namespace MeldeRixCore
 			skey.SetValue( "IsBroadBand", IsBroadBand.ToString());
 			skey.SetValue( "CheckNewVersion", CheckNewVersion.ToString());
 			skey.SetValue( "LaunchWithWindows", LaunchWithWindows.ToString());
+
+			skey.Close();
+			reg.Close();
 
 			//set whether we want to launch this bad boy when windows starts
 			SetRunOnStartup( LaunchWithWindows );
@@ -119,18 +123,29 @@ namespace MeldeRixCore
 				RegistryKey reg = Registry.CurrentUser;
 				RegistryKey skey = reg.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders");
 				FavHome = (string)skey.GetValue("Favorites");
+				skey.Close();
 		
 				//Then user/pwd and client ID
 				reg = Registry.CurrentUser;
 				reg = reg.OpenSubKey(@"SOFTWARE\Skymarks");
 				User = reg.GetValue("User").ToString();
-				Password = reg.GetValue("Pwd").ToString();
+				string pwd = reg.GetValue("Pwd").ToString();
+				try
+				{
+					Password = Encoding.Unicode.GetString( ProtectedData.Unprotect( Convert.FromBase64String( pwd ), null, DataProtectionScope.CurrentUser ) );
+				}
+				catch( Exception )
+				{
+					// saved before the value was encrypted
+					Password = pwd;
+				}
 				ClientID = Int64.Parse(reg.GetValue("ClientID").ToString());
 				SyncInterval = reg.GetValue("SyncInterval").ToString();
 				CleanInterval = reg.GetValue("CleanInterval").ToString();
 				IsBroadBand = Boolean.Parse( reg.GetValue("IsBroadBand").ToString() );
 				CheckNewVersion = Boolean.Parse( reg.GetValue("CheckNewVersion").ToString() );
 				LaunchWithWindows = Boolean.Parse( reg.GetValue("LaunchWithWindows").ToString() );
+				reg.Close();
 			}
 			catch( Exception e )
 			{
@@ -202,15 +217,16 @@ namespace MeldeRixCore
 		{
 			try
 			{
-				//Try to get the current directory, new key to the Run reg
+				//Try to get the program's own folder, new key to the Run reg
 				RegistryKey reg = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
-				string path = Directory.GetCurrentDirectory();
+				string path = AppDomain.CurrentDomain.BaseDirectory;
 			
-				//Set the new KEY to point to the path
+				//Set the new KEY to point to the program
 				if( startup )
-					reg.SetValue("Skymarks", (char)34 + path + @"\skymarks.exe" + (char)34);
+					reg.SetValue("Skymarks", (char)34 + path + "Obvotor.exe" + (char)34);
 				else
 					reg.DeleteValue("Skymarks", false);
+				reg.Close();
 			}
 			catch( Exception )
 			{
@@ -248,7 +264,9 @@ namespace MeldeRixCore
 		{
 			RegistryKey key = Registry.CurrentUser;
 			RegistryKey skey = key.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders");
-			return (string)skey.GetValue("Favorites");
+			string favorites = (string)skey.GetValue("Favorites");
+			skey.Close();
+			return favorites;
 		}
 
 

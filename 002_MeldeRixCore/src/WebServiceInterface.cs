@@ -337,7 +337,7 @@ namespace MeldeRixCore
 			{
 				try
 				{
-					retVal = Int32.Parse( str.Substring( 7, 3 ) );
+					retVal = Int32.Parse( str.Substring( 6, 3 ) );
 				}
 				catch (Exception)
 				{

@@ -29,6 +29,12 @@ namespace MeldeRixCore
 			Process p = new Process();
 			p.StartInfo.FileName = getDefaultBrowser();
 			p.StartInfo.Arguments = url;
+			// With no browser registered, the shell opens the address itself.
+			if (p.StartInfo.FileName == string.Empty)
+			{
+				p.StartInfo.FileName = url;
+				p.StartInfo.Arguments = string.Empty;
+			}
 			p.Start();
 		}
 
@@ -39,6 +45,8 @@ namespace MeldeRixCore
 			try
 			{
 				key = Registry.ClassesRoot.OpenSubKey(@"HTTP\shell\open\command", false);
+				if (key == null)
+					return browser;
 
 				browser = key.GetValue(null).ToString().ToLower().Replace("\"", "");
 				if (!browser.EndsWith("exe"))
@@ -47,7 +55,8 @@ namespace MeldeRixCore
 			}
 			finally
 			{
-				key.Close();
+				if (key != null)
+					key.Close();
 			}
 			return browser;
 		}
@@ -68,12 +77,8 @@ namespace MeldeRixCore
 
 		public static bool IsConnected()
 		{
-			//Just look to see if we are connected to anything
-			String host = System.Net.Dns.GetHostName();
-			IPHostEntry ip = Dns.GetHostByName(host);
-			if( ip.AddressList.Length < 1 )
-				return false;
-			return true;
+			//Just look to see if we are connected to anything: an interface other than loopback is up
+			return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
 		}
 
 		private UserInfo usr;

@@ -55,8 +55,7 @@ namespace MeldeRixCore
         /// </returns>
         public string Dir2Xml(string Dir, bool doFull)
         {
-            // The writer and its buffer live in static fields shared by every instance, so only
-            // one Dir2Xml can run at a time across all XmlOps objects.
+            // The writer and its buffer belong to this instance.
             strW = new StringWriter();
             dirXml = new XmlTextWriter(strW);
             StringWriter tmpW = new StringWriter();
@@ -122,16 +121,16 @@ namespace MeldeRixCore
         /// <returns>An array list of the bad urls from the last 404 check.</returns>
         public ArrayList GetBadUrls()
         {
-            ArrayList tmp = new ArrayList();
+            results = new ArrayList();
             XmlDocument xml = new XmlDocument();
             xml.LoadXml(User.GetCurrentStructure());
             XmlNode root = xml.FirstChild.NextSibling.ChildNodes[0];
             string rootDir = User.GetFavHome();
 
-            // ScanCategory resets this.results on each call, including each recursive call.
+            // ScanCategory adds to this.results at every level of the tree.
             ScanCategory(rootDir,"", root);
 
-            return tmp;
+            return results;
         }
 
         /// <summary>
@@ -280,6 +279,7 @@ namespace MeldeRixCore
                     if (thisNode.ChildNodes[i].Name == "category")
                     {
                         tmpstr = thisNode.ChildNodes[i].Attributes[0].InnerText;
+                        results = "";
                         SearchCategory(input,directory, tmpstr,
                             (XmlNode)thisNode.ChildNodes[i].CloneNode(true), getName);
                     }
@@ -301,8 +301,8 @@ namespace MeldeRixCore
         private string SearchUrl(string input, string directory, string linkname,
             string contents, bool getName)
         {
-            // do a case insensitive search.
-            Regex pattern= new Regex(input, RegexOptions.IgnoreCase);
+            // do a case insensitive search for the term as typed.
+            Regex pattern= new Regex(Regex.Escape(input), RegexOptions.IgnoreCase);
             // check it against the names and urls
             string result="";
 
@@ -327,9 +327,6 @@ namespace MeldeRixCore
         {
             string name, url, tmpstr;
             string results = "";
-            // need to reset results
-
-            this.results = new ArrayList();
 
             string directory;
             if (targetDir.Length > 0)
@@ -349,6 +346,7 @@ namespace MeldeRixCore
                     if (thisNode.ChildNodes[i].Name == "category")
                     {
                         tmpstr = thisNode.ChildNodes[i].Attributes[0].InnerText;
+                        results = "";
                         ScanCategory(directory,tmpstr,  (XmlNode)thisNode.ChildNodes[i].CloneNode(true));
                     }
                     else
@@ -371,21 +369,27 @@ namespace MeldeRixCore
         {
             // Parse it with Dns
             bool exists = true;
+            string address = IEInterface.ExtractURL(url);
 
             try
             {
-                // This checks only that the stored text resolves as a host name; no HTTP request
-                // is made. Any failure other than SocketException propagates.
-                Dns.Resolve(url);
+                // This checks only that the host of the bookmark's address resolves; no HTTP
+                // request is made. Any failure other than these two propagates.
+                Dns.Resolve(new Uri(address).Host);
             }
             catch (SocketException)
             {
                 // thrown when hostname cannot be resolved
                 exists = false;
             }
+            catch (UriFormatException)
+            {
+                // no address that names a host
+                exists = false;
+            }
 
-            // The result is the text "True" or "False", never empty.
-            return exists.ToString();
+            // A bad bookmark gives its address; a good one gives nothing.
+            return exists ? "" : address;
 
         }
 
@@ -503,15 +507,14 @@ namespace MeldeRixCore
 
         public string[] GetDirList(string dir)
         {
-            string list = "";
-            GetDirs(dir);
+            string list = GetDirs(dir);
             string sep = "/";
             char[] seps = sep.ToCharArray();
-            string[] names = list.Split(seps);
+            string[] names = list.Split(seps, StringSplitOptions.RemoveEmptyEntries);
             return names;
         }
 
-        private void GetDirs(string targetDirectory)
+        private string GetDirs(string targetDirectory)
         {
             // Process the list of directories found in the directory.
             string[] subdirectoryEntries = Directory.GetDirectories(targetDirectory);
@@ -522,9 +525,10 @@ namespace MeldeRixCore
                 int pos = subdirectory.LastIndexOf('\\') + 1;
                 // Names are made relative to the favorites home and joined with "/", so folder
                 // names containing "/" would split wrongly.
-                structure += subdirectory.Replace(User.GetFavHome() + "\\", "") + "/";
-                GetDirs(subdirectory);
+                structure += subdirectory.Replace(User.GetFavHome() + Path.DirectorySeparatorChar, "") + "/";
+                structure += GetDirs(subdirectory);
             }
+            return structure;
         }
 
         public ArrayList ProcessShareInfo(string ShareXml)
@@ -628,8 +632,8 @@ namespace MeldeRixCore
             ApplyShareStructure(tmpNode, root);
         }
 
-        private static XmlTextWriter dirXml;
-        private static StringWriter strW;
+        private XmlTextWriter dirXml;
+        private StringWriter strW;
         private FileSystemInterface fops;
         private ArrayList results;
         private UserInfo User;
