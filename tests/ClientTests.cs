@@ -46,6 +46,11 @@ namespace Tests
 			Assert.IsNotNull(Ui.Get<PictureBox>(messages, "picBtnNext").Image);
 			Opens(messages);
 			new MeldeRixCore.MessageBox().ClearAll();
+			MessageWin empty = new MessageWin(sky);
+			empty.Show();
+			foreach (string control in new string[] { "AbtnAccept", "AbtnDecline", "AbtnInstall", "pnlNav" })
+				Assert.IsFalse(Ui.Get<Control>(empty, control).Visible, control + ": nothing to act upon");
+			empty.Dispose();
 			Opens(new CheckURL(sky));
 			Opens(new ErrLogin(sky.User));
 			Opens(new frmShare(sky, 1));
@@ -82,9 +87,12 @@ namespace Tests
 			TestEnv.WriteUrl(Path.Combine(fav, "Dead/Refused.url"), "http://127.0.0.1:" + UpdaterTests.FreePort() + "/");
 			CheckURL check = new CheckURL(sky);
 			check.Show();
+			Control.CheckForIllegalCrossThreadCalls = true;
 			Ui.Click(check, "abtnCheck_Click");
 			Button remove = Ui.Get<Button>(check, "abtnRemove");
-			Assert.IsTrue(Ui.Pump(() => remove.Enabled, 20000), "the scan ends");
+			bool ended = Ui.Pump(() => remove.Enabled, 20000);
+			Control.CheckForIllegalCrossThreadCalls = false;
+			Assert.IsTrue(ended, "the scan ends, its threads changing the form on its own thread");
 			listener.Close();
 			ListBox found = Ui.Get<ListBox>(check, "list404");
 			Assert.AreEqual(1, found.Items.Count);

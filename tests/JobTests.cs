@@ -212,14 +212,63 @@ namespace Tests
 			MeldeRixCore.MeldeRix bob = ServiceTests.Computer("bob", "secret2", out bobFav);
 			new MeldeRixCore.MessageBox().ClearAll();
 			bob.Poll();
+			new MeldeRixCore.MessageBox().ProcessMessages("<?xml version=\"1.0\"?><skymark><transaction/><messages><message id=\"900\" type=\"202\" status=\"new\" timestamp=\"638000000000000000\">"
+				+ "<title>Note</title><text>Another message</text><custom1></custom1><custom2></custom2></message></messages></skymark>");
 			MessageWin messages = new MessageWin(bob);
 			messages.Show();
-			Assert.IsTrue(Ui.Get<Button>(messages, "AbtnAccept").Visible);
+			Button accept = Ui.Get<Button>(messages, "AbtnAccept");
+			string other = accept.Visible ? "picBtnNext_Click" : "picBtnPrev_Click";
+			if (!accept.Visible)
+				Ui.Click(messages, "picBtnNext_Click");
+			Assert.IsTrue(accept.Visible);
 			Ui.Click(messages, "AbtnAccept_Click");
+			Ui.Click(messages, other);
+			Assert.IsFalse(accept.Visible, "moved to the other message before the reply");
 			string shared = Path.Combine(bobFav, "Skymarks Shares/alice's Sports/Bike.url");
 			Assert.IsTrue(Ui.Pump(() => File.Exists(shared), 10000));
-			Assert.AreEqual(0, new MeldeRixCore.MessageBox().GetMessages().Count, "the invite is deleted");
+			Assert.IsTrue(Ui.Pump(() => new MeldeRixCore.MessageBox().GetMessages().Count == 1, 5000), "the invite is deleted");
+			Assert.AreEqual("900", ((SkyMessage)new MeldeRixCore.MessageBox().GetMessages()[0]).ID, "the other message stays");
 			messages.Dispose();
+		}
+
+		[Test]
+		public void SharePanelCreatesAShareAndInvitesOnlyOnSend()
+		{
+			string fav = ServiceTests.Settings("alice", "secret1");
+			TestEnv.WriteUrl(Path.Combine(fav, "Sports/Bike.url"), "http://bike.example/");
+			StartWindow("full");
+			UserInfo alice = ServiceTests.Account("alice", "secret1");
+			UserInfo bob = ServiceTests.Registered("bob", "secret2");
+			Panel wait = Ui.Get<Panel>(window, "pnlPleaseWait");
+			Ui.Call(window, "doShareTab");
+			Assert.IsTrue(Ui.Pump(() => !wait.Visible, 10000));
+			Ui.Get<ComboBox>(window, "cmbFolder").SelectedItem = "Sports";
+			System.Windows.Forms.Timer answer = Ui.Answer(f => f.Close());
+			Ui.Type(window, "txtShareName", "alice/Sports");
+			Ui.Click(window, "aBtnApplyShare_Click");
+			Ui.Pump(() => false, 1000);
+			Assert.AreEqual(0, new MeldeRixCore.MeldeRix().ProcessShareInfo(new WebServiceInterface(alice).GetSharingInfo(alice).Message).Count, "an illegal character within the name");
+			Ui.Type(window, "txtShareName", "Sports share");
+			Ui.Click(window, "aBtnApplyShare_Click");
+			Assert.IsTrue(Ui.Pump(() => Ui.Get<System.Collections.ArrayList>(window, "sharePaths").Contains("Sports") && !wait.Visible, 10000), "shared");
+			answer.Stop();
+
+			miniGUI.PopupCancel = false;
+			miniGUI.PopupCustom1 = "bob";
+			answer = Ui.Answer(f => Ui.Click(f, "AbtnClose_Click"));
+			Ui.Click(window, "abtnInviteSubscriber_Click");
+			Ui.Pump(() => false, 1000);
+			answer.Stop();
+			Assert.AreEqual(0, new WebServiceInterface(bob).Poll(bob).Message.Split(new string[] { "<message " }, StringSplitOptions.None).Length - 1, "cancelled: no invite");
+			answer = Ui.Answer(delegate(Form f) {
+				if (f is frmShare) { Ui.Type(f, "rtbUsers", "bob"); Ui.Click(f, "AbtnSend_Click"); } else f.Close();
+			});
+			Ui.Click(window, "abtnInviteSubscriber_Click");
+			bool sent = false;
+			Ui.Pump(() => sent = sent || new WebServiceInterface(bob).Poll(bob).Message.Contains("type=\"201\""), 10000);
+			Ui.Pump(() => false, 1500);
+			answer.Stop();
+			Assert.IsTrue(sent);
 		}
 
 		[Test]

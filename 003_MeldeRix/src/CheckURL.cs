@@ -181,13 +181,15 @@ namespace MeldeRix
 		    
 			numBookmarks = JobList.Count;
 			numBadUrls = 0;
-			//progress bar
-			prog404.Minimum = 0;
-			prog404.Value = 0;
-			prog404.Maximum = JobList.Count;
-			count = 0;
-			results.Clear();
-			list404.Items.Clear();
+			//progress bar: the scan runs on its own thread, the controls change on the form's thread
+			Invoke(new MethodInvoker(delegate {
+				prog404.Minimum = 0;
+				prog404.Value = 0;
+				prog404.Maximum = JobList.Count;
+				count = 0;
+				results.Clear();
+				list404.Items.Clear();
+			}));
 			CancelScan = false;
 			//spawn threads
 			JobThreads = new Thread[5];
@@ -229,7 +231,7 @@ namespace MeldeRix
 				   }
 				   result = (ClientSearchResult)JobList.Dequeue();
 			   }
-			   prog404.Value +=1;
+			   Invoke(new MethodInvoker(delegate { prog404.Value +=1; }));
 			   String shortUrl = result.Name;
 			   String fullUrl = result.URL;
 			   try
@@ -239,25 +241,33 @@ namespace MeldeRix
 					res.Close();
 				
 				}
-				catch (System.Net.WebException)
+				catch (System.Net.WebException we)
 				{
-					list404.Items.Add(((String)shortUrl).Substring(1));
-					numBadUrls +=1;
-					results.Add(result);
+					if (we.Response != null)
+						we.Response.Close();
+					Invoke(new MethodInvoker(delegate {
+						list404.Items.Add(((String)shortUrl).Substring(1));
+						numBadUrls +=1;
+						results.Add(result);
+					}));
 				}
 				catch (System.UriFormatException)
 				{
-					list404.Items.Add(((String)shortUrl).Substring(1));
-					numBadUrls +=1;
-					results.Add(result);
+					Invoke(new MethodInvoker(delegate {
+						list404.Items.Add(((String)shortUrl).Substring(1));
+						numBadUrls +=1;
+						results.Add(result);
+					}));
 				}
 				catch (Exception e)
 				{
 					Debugger.Write("Error when checking " + shortUrl + ": " + e.Message);
 				}
-				count+=1;
-				labCount.Text = "Checking "+count+ "/" + numBookmarks.ToString();
-				labTotal.Text = "(" +numBadUrls + " bad links found)";
+				Invoke(new MethodInvoker(delegate {
+					count+=1;
+					labCount.Text = "Checking "+count+ "/" + numBookmarks.ToString();
+					labTotal.Text = "(" +numBadUrls + " bad links found)";
+				}));
 
 			}
 			int numLive = 0;
@@ -273,9 +283,11 @@ namespace MeldeRix
 			}
 			if (numLive < 2)
 			{
-				abtnCheck.Text = "Scan";
-				ScanButtonShowing = true;
-				abtnRemove.Enabled = true;
+				Invoke(new MethodInvoker(delegate {
+					abtnCheck.Text = "Scan";
+					ScanButtonShowing = true;
+					abtnRemove.Enabled = true;
+				}));
 			}
 		}
 

@@ -221,6 +221,10 @@ namespace MeldeRix
 			Object[] paramArray;
 			Object[] temparray = {res};
 			paramArray=temparray;
+			// Cancel closes the form, and its owner disposes it, while the call may still run;
+			// the answer then has no form to go to.
+			if (this.IsDisposed)
+				return;
 			this.Invoke(srcd,paramArray);
 	
 		}
@@ -321,6 +325,7 @@ namespace MeldeRix
 				
 
 				default:
+					lblError.Text = "Unexpected Error";
 					break;
 			}
 		}

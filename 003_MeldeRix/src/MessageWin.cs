@@ -30,6 +30,8 @@ namespace MeldeRix{
 		private AquaButton AbtnInstall;
 		private MeldeRixCore.MeldeRix sky;
 		private MeldeRixCore.MessageBox mbox;
+		// The invite that Accept or Decline acts upon, while the user may move to other messages.
+		private SkyMessage invite;
 		private System.Windows.Forms.Label lblError;
 		private System.ComponentModel.Container components = null;
 
@@ -42,6 +44,14 @@ namespace MeldeRix{
 			this.numMessages = this.messages.Count;
 			this.sky = melderix;
 			this.showDetails(this.i);
+			// With no message there is nothing to act upon or move through.
+			if (this.numMessages == 0)
+			{
+				AbtnInstall.Visible = false;
+				AbtnAccept.Visible = false;
+				AbtnDecline.Visible = false;
+				pnlNav.Visible = false;
+			}
 		}
 
 		protected override void Dispose( bool disposing )
@@ -324,6 +334,7 @@ namespace MeldeRix{
 		private void AbtnAccept_Click(object sender, System.EventArgs e)
 		{
 			this.lblError.Visible = false;
+			invite = (SkyMessage)messages[i];
 			// Custom2 carries the invite ID, which must parse as Int64.
 			sky.BeginAcceptShareInvite(Convert.ToInt64(((SkyMessage)messages[i]).Custom2), new AsyncCallback(EndAcceptInvite), null);
 		}
@@ -331,6 +342,7 @@ namespace MeldeRix{
 		private void AbtnDecline_Click(object sender, System.EventArgs e)
 		{
 			this.lblError.Visible = false;
+			invite = (SkyMessage)messages[i];
 			sky.BeginDeclineShareInvite(Convert.ToInt64(((SkyMessage)messages[i]).Custom2), new AsyncCallback(EndDeclineInvite), null);
 		}
 
@@ -465,10 +477,10 @@ namespace MeldeRix{
 			}
 			else
 			{
-				// If the removed message was at or past the new last index, it wraps to the first
-				// one. For example, deleting index 2 of 3 leaves 2 messages, and 2 >= 1 resets i
-				// to 0. Otherwise the message that slid into slot i is shown.
-				if(i >= messages.Count-1)
+				// If the removed message was the last one, it wraps to the first one. For example,
+				// deleting index 2 of 3 leaves 2 messages, and 2 >= 2 resets i to 0. Otherwise the
+				// message that slid into slot i is shown.
+				if(i >= messages.Count)
 				{
 					i=0;
 					showDetails(i);
@@ -477,6 +489,20 @@ namespace MeldeRix{
 				{
 					showDetails(i);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Removes the invite that Accept or Decline was clicked on, wherever the user has moved
+		/// since; the message then in its slot is shown.
+		/// </summary>
+		private void DeleteInvite()
+		{
+			int idx = messages.IndexOf(invite);
+			if (idx > -1)
+			{
+				this.i = idx;
+				this.DeleteMessage();
 			}
 		}
 
@@ -495,7 +521,7 @@ namespace MeldeRix{
 		{
 			if( !sr.GetIsError() )
 			{
-				this.DeleteMessage();
+				this.DeleteInvite();
 			}
 			else
 			{
@@ -546,11 +572,11 @@ namespace MeldeRix{
 				bool success = sky.ApplySubscriptons(sr.GetMessage());
 				if (success)
 				{
-					this.DeleteMessage();
+					this.DeleteInvite();
 				}
 				else
 				{
-					this.DeleteMessage();
+					this.DeleteInvite();
 					System.Windows.Forms.MessageBox.Show("Error Applying Shared Structure");
 				}
 			}
@@ -581,7 +607,7 @@ namespace MeldeRix{
 					{
                         System.Windows.Forms.MessageBox.Show(this, "The owner is no longer sharing these Skymarks.", "SharePassword",
                                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
-						DeleteMessage();
+						DeleteInvite();
 					}
 					break;
 

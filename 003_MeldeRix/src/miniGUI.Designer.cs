@@ -203,6 +203,9 @@ namespace MeldeRix
         {
             if( disposing )
             {
+                if(t != null) t.Dispose();
+                if(FlasherTimer != null) FlasherTimer.Dispose();
+                if(popup != null) popup.Dispose();
                 SkyNotifyIcon.Visible = false;
                 SkyNotifyIcon.Dispose();
                 if(components != null)
@@ -1828,7 +1831,13 @@ namespace MeldeRix
             string tmp_Path = cmbFolder.Text.Replace("\\", "|");
             
             frmShare uSelView = new frmShare(sky, ((MeldeRixCore.SkyShare)shares[share_idx]).GetID());
+            //only Send clears the flag: Cancel and Escape leave it set
+            PopupCancel = true;
             uSelView.ShowDialog();
+            if(PopupCancel)
+            {
+                return;
+            }
             
             sky.BeginSendShareInvite(((MeldeRixCore.SkyShare)shares[share_idx]).GetID(),PopupCustom1, PopupCustom2, new AsyncCallback(EndSendShareInvite), null);
             this.Cursor = Cursors.WaitCursor;
@@ -2602,8 +2611,7 @@ namespace MeldeRix
         {
             char[] remove = {'/', ':', '*', '?', '<', '>', '|', '\\'};
             bool retVal = true;
-            string alteredInput = input.Trim(remove);
-            if(input != alteredInput)
+            if(input.IndexOfAny(remove) > -1)
             {
                 retVal = false;
             }
@@ -2643,6 +2651,7 @@ namespace MeldeRix
                 {
                     mb.DeleteMessage(((MeldeRixCore.SkyMessage)msgs[i]).ID);
                     msgs = mb.GetMessages();
+                    i--;
                     CheckForNewVersion();
                 }
             }
@@ -3139,6 +3148,7 @@ namespace MeldeRix
                         {
                             mb.DeleteMessage(((MeldeRixCore.SkyMessage)msgs[i]).ID);
                             msgs = mb.GetMessages();
+                            i--;
                             IgnoreNoUpdates = true;
                             CheckForNewVersion();
                         }
@@ -3151,6 +3161,7 @@ namespace MeldeRix
                         tbNotify.Show("Obvotor", "You have " + msgCount + " new messages.  Click here to view", 500, 4000, 300);
                     }
                 }
+                IsPassivePoll = false;
             }
             else
             {
@@ -3475,6 +3486,7 @@ namespace MeldeRix
                         if(DialogResult == DialogResult.Cancel)
                         {
                             Application.Exit();
+                            return;
                         }
                         RunUpdater();
                         break;
