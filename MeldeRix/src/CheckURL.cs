@@ -246,7 +246,7 @@ namespace MeldeRix
 					if (we.Response != null)
 						we.Response.Close();
 					Invoke(new MethodInvoker(delegate {
-						list404.Items.Add(((String)shortUrl).Substring(1));
+						list404.Items.Add(shortUrl.Substring(1));
 						numBadUrls +=1;
 						results.Add(result);
 					}));
@@ -254,7 +254,7 @@ namespace MeldeRix
 				catch (System.UriFormatException)
 				{
 					Invoke(new MethodInvoker(delegate {
-						list404.Items.Add(((String)shortUrl).Substring(1));
+						list404.Items.Add(shortUrl.Substring(1));
 						numBadUrls +=1;
 						results.Add(result);
 					}));

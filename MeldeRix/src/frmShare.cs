@@ -212,7 +212,7 @@ namespace MeldeRix
 
 		private void frmShare_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) {
 			// close on escape.
-			if (e.KeyChar == (int)(System.Windows.Forms.Keys)System.Windows.Forms.Keys.Escape) {
+			if (e.KeyChar == (int)System.Windows.Forms.Keys.Escape) {
 				this.Close();
 			}
 		}
@@ -221,14 +221,14 @@ namespace MeldeRix
 		/// </summary>
 		private void rtbUsers_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) {
 			// close on escape.
-			if (e.KeyChar == (int)(System.Windows.Forms.Keys)System.Windows.Forms.Keys.Escape) {
+			if (e.KeyChar == (int)System.Windows.Forms.Keys.Escape) {
 				this.Close();
 			}
 		}
 
 		private void rtbOptionalMessage_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) {
 			// close on escape.
-			if (e.KeyChar == (int)(System.Windows.Forms.Keys)System.Windows.Forms.Keys.Escape) {
+			if (e.KeyChar == (int)System.Windows.Forms.Keys.Escape) {
 				this.Close();
 			}
 		}

@@ -70,7 +70,7 @@ namespace MeldeRixCore
 		public ServerResponse EndAuthenticate(IAsyncResult ar)
 		{
 			SRDelegate theDelegate = (SRDelegate) ((AsyncResult) ar).AsyncDelegate;
-			return (ServerResponse) theDelegate.EndInvoke(ar);
+			return theDelegate.EndInvoke(ar);
 		}
 
 		//1.1

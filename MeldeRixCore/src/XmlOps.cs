@@ -225,7 +225,7 @@ namespace MeldeRixCore
                         // called.
                         tmpstr = thisNode.ChildNodes[i].Attributes[0].InnerText;
                         ProcessCategory(directory, tmpstr,
-                            (XmlNode)thisNode.ChildNodes[i].CloneNode(true));
+                            thisNode.ChildNodes[i].CloneNode(true));
                     }
                     else
                     {
@@ -281,7 +281,7 @@ namespace MeldeRixCore
                         tmpstr = thisNode.ChildNodes[i].Attributes[0].InnerText;
                         results = "";
                         SearchCategory(input,directory, tmpstr,
-                            (XmlNode)thisNode.ChildNodes[i].CloneNode(true), getName);
+                            thisNode.ChildNodes[i].CloneNode(true), getName);
                     }
                     else
                     {
@@ -347,7 +347,7 @@ namespace MeldeRixCore
                     {
                         tmpstr = thisNode.ChildNodes[i].Attributes[0].InnerText;
                         results = "";
-                        ScanCategory(directory,tmpstr,  (XmlNode)thisNode.ChildNodes[i].CloneNode(true));
+                        ScanCategory(directory,tmpstr,  thisNode.ChildNodes[i].CloneNode(true));
                     }
                     else
                     {
@@ -497,7 +497,7 @@ namespace MeldeRixCore
                     {
                         // Each level deep-clones its subtree, so counting costs extra copies on
                         // deep trees. Any non-category child counts as one bookmark.
-                        CountBookmarks((XmlNode)thisNode.ChildNodes[i].CloneNode(true));
+                        CountBookmarks(thisNode.ChildNodes[i].CloneNode(true));
                     }
                     else
                         numBookmarks += 1;
