@@ -218,14 +218,11 @@ namespace MeldeRix
 		{
 			ServerResponse res = LoginUser.EndAuthenticate(ar);
 			ServerResponseClientDelegate srcd = new ServerResponseClientDelegate(CompleteErrorLoginSequence);
-			Object[] paramArray;
-			Object[] temparray = {res};
-			paramArray=temparray;
 			// Cancel closes the form, and its owner disposes it, while the call may still run;
 			// the answer then has no form to go to.
 			if (this.IsDisposed)
 				return;
-			this.Invoke(srcd,paramArray);
+			this.Invoke(srcd, new Object[] {res});
 	
 		}
 		private void CompleteErrorLoginSequence(ServerResponse sr)

@@ -509,12 +509,10 @@ namespace MeldeRix{
 		private void EndDeclineInvite(System.IAsyncResult ar)
 		{
 			ServerResponse Response = sky.EndDeclineShareInvite(ar);
-			object[] prams = new object[1];
-			prams[0] = Response; 
 			ServerResponseClientDelegate SrcDelegate = new ServerResponseClientDelegate(CompleteDeclineInviteSequence);
 			// The async callback runs off the UI thread, so the result is marshalled back with
 			// Invoke before any control is touched.
-			this.Invoke(SrcDelegate, prams);
+			this.Invoke(SrcDelegate, new object[] { Response });
 		}
 
 		private void CompleteDeclineInviteSequence(ServerResponse sr)
@@ -532,10 +530,8 @@ namespace MeldeRix{
 		private void EndAcceptInvite(System.IAsyncResult ar)
 		{
 			ServerResponse Response = sky.EndAcceptShareInvite(ar);
-			object[] prams = new object[1];
-			prams[0] = Response; 
 			ServerResponseClientDelegate SrcDelegate = new ServerResponseClientDelegate(CompleteAcceptInviteSequence);
-			this.Invoke(SrcDelegate, prams);
+			this.Invoke(SrcDelegate, new object[] { Response });
 		}
 
 		/// <summary>
@@ -557,10 +553,8 @@ namespace MeldeRix{
 		private void EndGetSubscriptionInfo(System.IAsyncResult ar)
 		{
 			ServerResponse Response = sky.EndGetSubscriptionInfo(ar);
-			object[] prams = new object[1];
-			prams[0] = Response; 
 			ServerResponseClientDelegate SrcDelegate = new ServerResponseClientDelegate(CompleteGetSubscriptionInfoSequence);
-			this.Invoke(SrcDelegate, prams);
+			this.Invoke(SrcDelegate, new object[] { Response });
 		}
 
 		private void CompleteGetSubscriptionInfoSequence(ServerResponse sr)

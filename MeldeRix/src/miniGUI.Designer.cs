@@ -1828,8 +1828,6 @@ namespace MeldeRix
                 return;
             }
             
-            string tmp_Path = cmbFolder.Text.Replace("\\", "|");
-            
             frmShare uSelView = new frmShare(sky, ((MeldeRixCore.SkyShare)shares[share_idx]).GetID());
             //only Send clears the flag: Cancel and Escape leave it set
             PopupCancel = true;
@@ -2109,10 +2107,7 @@ namespace MeldeRix
                 this.listSearchResults.Items.Clear();
                 this.Cursor = Cursors.WaitCursor;
                 e.Handled= true;
-                ArrayList possibleResults = new ArrayList();
                 results = sky.SearchBookmarks(this.txtSearch.Text.Trim(), true, true);
-                int width = listSearchResults.Width;
-                int counter = 0;
 
                 // remove path
                 foreach(MeldeRixCore.ClientSearchResult r in results)
@@ -2123,7 +2118,6 @@ namespace MeldeRix
                         thisName = thisName.Substring(0, 45) + "...";
                     }
                     listSearchResults.Items.Add(thisName);
-                    counter ++;
                 }
                 listSearchResults.Visible = true;
                 maximize("results");

@@ -43,12 +43,11 @@ namespace MeldeRixCore
 		}
 		public bool CreateDir(string dirname)
 		{
-			string newDir=dirname;
-			if(!System.IO.Directory.Exists(newDir))
+			if(!System.IO.Directory.Exists(dirname))
 			{
 				try
 				{
-					Directory.CreateDirectory(newDir);
+					Directory.CreateDirectory(dirname);
 					Debugger.Write("directory created:");
 				}
 				catch(Exception e)
@@ -153,12 +152,11 @@ namespace MeldeRixCore
 		public bool DeleteFile(string filename)
 		{
 			Debugger.Write("deleting " + filename);
-			string targetFile = filename;
 			try
 			{
-				if (System.IO.File.Exists(targetFile))
+				if (System.IO.File.Exists(filename))
 				{
-					File.Delete(targetFile);
+					File.Delete(filename);
 				}
 			}
 			catch(Exception e)
@@ -437,7 +435,6 @@ namespace MeldeRixCore
 		{
 			StringWriter sw = new StringWriter();
 			XmlTextWriter xr = new XmlTextWriter(sw);
-			StringWriter sw1 = new StringWriter(); 
 
 			xr.WriteStartDocument();
 			xr.Formatting=System.Xml.Formatting.Indented;
@@ -454,10 +451,9 @@ namespace MeldeRixCore
 			xr.WriteEndElement();
 			xr.WriteEndDocument();
 
-			sw1 = sw;
 			xr.Close();
 			sw.Close();
-			return sw1.ToString();
+			return sw.ToString();
 		}
 		private void ProcessDirectory(string targetDirectory, bool doFull, XmlTextWriter dirXml)
 		{

@@ -355,8 +355,7 @@ namespace MeldeRixCore
 		 */
 		public ServerResponse ChangePassword(string OldPass, string NewPass)
 		{
-			ServerResponse SR = WS.ChangePassword(User, OldPass, NewPass);
-			return SR;
+			return WS.ChangePassword(User, OldPass, NewPass);
 		}
 
 		/*

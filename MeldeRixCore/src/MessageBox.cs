@@ -106,33 +106,19 @@ namespace MeldeRixCore
 			int MessagesProcessed = 0;
 			if (xnodes.HasChildNodes)
 			{
-				string time;
-				string title;
-				string message;
-				string type;
-				string id;
-				string detail1;
-				string detail2;
 				for(int i = 0; i < xnodes.ChildNodes.Count; i++)
 				{	
 					// Nodes with other names are skipped and not counted, so the return value can
 					// be smaller than ChildNodes.Count.
 					if (xnodes.ChildNodes[i].Name == "message")
 					{
-						title = xnodes.ChildNodes[i].ChildNodes[0].InnerText;
-						message =  xnodes.ChildNodes[i].ChildNodes[1].InnerText;
-						detail1 = xnodes.ChildNodes[i].ChildNodes[2].InnerText;
-						detail2 = xnodes.ChildNodes[i].ChildNodes[3].InnerText;
-						id = xnodes.ChildNodes[i].Attributes[0].Value;
-						type = xnodes.ChildNodes[i].Attributes[1].Value;
-						time = xnodes.ChildNodes[i].Attributes[3].Value;
-						sm.ID = id;
-						sm.Title = title;
-						sm.Type = type;
-						sm.Timestamp = time;
-						sm.Message = message;
-						sm.Custom1 = detail1;
-						sm.Custom2 = detail2;
+						sm.Title = xnodes.ChildNodes[i].ChildNodes[0].InnerText;
+						sm.Message = xnodes.ChildNodes[i].ChildNodes[1].InnerText;
+						sm.Custom1 = xnodes.ChildNodes[i].ChildNodes[2].InnerText;
+						sm.Custom2 = xnodes.ChildNodes[i].ChildNodes[3].InnerText;
+						sm.ID = xnodes.ChildNodes[i].Attributes[0].Value;
+						sm.Type = xnodes.ChildNodes[i].Attributes[1].Value;
+						sm.Timestamp = xnodes.ChildNodes[i].Attributes[3].Value;
 						
 						// Stored under the server's ID, so a message delivered again by a later
 						// poll replaces the stored copy.

@@ -45,12 +45,11 @@ namespace MeldeRixCore
 		/// </summary>
 		public string DeleteSubsriber(string email)
 		{
-			string sRetVal = "";
 			if (Subscribers.Contains(email))
 			{
 				Subscribers.Remove(email);
 			}
-			return sRetVal;
+			return "";
 		}
 
 		//Private Attributes

@@ -58,7 +58,6 @@ namespace MeldeRixCore
             // The writer and its buffer belong to this instance.
             strW = new StringWriter();
             dirXml = new XmlTextWriter(strW);
-            StringWriter tmpW = new StringWriter();
 
             dirXml.WriteStartDocument();
             dirXml.Formatting = Formatting.Indented;
@@ -79,12 +78,10 @@ namespace MeldeRixCore
             dirXml.WriteEndElement();
             dirXml.WriteEndDocument();
 
-            tmpW = strW;
-
             dirXml.Close();
             strW.Close();
 
-            return tmpW.ToString();
+            return strW.ToString();
         }
 
         /// <summary>
@@ -508,9 +505,7 @@ namespace MeldeRixCore
         public string[] GetDirList(string dir)
         {
             string list = GetDirs(dir);
-            string sep = "/";
-            char[] seps = sep.ToCharArray();
-            string[] names = list.Split(seps, StringSplitOptions.RemoveEmptyEntries);
+            string[] names = list.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
             return names;
         }
 

@@ -84,11 +84,8 @@ namespace MeldeRixCore
                             eventio.SetOldName(((FileType) RightFolder.Files[RightKey]).FullName);
                             eventio.SetContents(((FileType) LeftFolder.Files[LeftKey]).Contents);
                             RightEvents.Add(eventio);
-                            string LeftName = ((FileType) LeftFolder.Files[LeftKey]).Contents;
-                            string RightName = ((FileType) RightFolder.Files[LeftKey]).Contents;
                             RightFolder.Files.Remove(RightKey);
                             RightFolder.Files.Add(LeftKey, LeftFolder.Files[LeftKey]);
-                            SyncManager Sync = new SyncManager();
                             // break out of the for loop to refresh iterators
                             AnUpdateOccured = true;
                             break;
@@ -125,7 +122,6 @@ namespace MeldeRixCore
                         eventio.SetNewName(((FileType) RightFolder.Files[RightKey]).FullName);
                         RightEvents.Add(eventio);
                         RightFolder.Files.Remove(RightKey);
-                        SyncManager Sync = new SyncManager();
                         // break out of the for loop to refresh iterators
                         AnUpdateOccured = true;
                         break;
@@ -163,7 +159,6 @@ namespace MeldeRixCore
                         // Right gets the Left entry itself, so the later passes see the keys as
                         // matching.
                         RightFolder.Files.Add(LeftKey, LeftFolder.Files[LeftKey]);
-                        SyncManager Sync = new SyncManager();
                         // break out of the for loop to refresh iterators
                         AnUpdateOccured = true;
                         break;
@@ -197,7 +192,6 @@ namespace MeldeRixCore
                         // Removing the whole folder means its contents are never recursed into.
                         // One DeleteCategory event stands for the full subtree.
                         RightFolder.Folders.Remove(key);
-                        SyncManager Sync = new SyncManager();
                         // break out of the for loop to refresh iterators
                         AnUpdateOccured = true;
                         break;
@@ -234,7 +228,6 @@ namespace MeldeRixCore
                         SyncFolder tmpFolder = new SyncFolder();
                         tmpFolder.Name = key;
                         RightFolder.Folders.Add(key, tmpFolder);
-                        SyncManager Sync = new SyncManager();
                         // break out of the for loop to refresh iterators
                         AnUpdateOccured = true;
                         break;

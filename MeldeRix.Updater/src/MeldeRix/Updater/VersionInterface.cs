@@ -41,7 +41,7 @@ namespace MeldeRix.Updater
 			//assign the callback
 			info.ProgressCallback += progressCB;
 			//using a custom object to share in both async calls, could use other methods
-			IAsyncResult ar = request.BeginGetResponse (Guard (new AsyncCallback (ResponseCallback)), info);
+			request.BeginGetResponse (Guard (new AsyncCallback (ResponseCallback)), info);
 
 			//wait until the thread completes since we are just a sample app
 			//in a windows app this simplistic locking wouldn't be needed
@@ -120,7 +120,7 @@ namespace MeldeRix.Updater
 			info.ResponseStream = responseStream;
 
 			//queue an asynchronous stream read operation (max 2gb) but what are you doing out with a 2gb file
-			IAsyncResult r = responseStream.BeginRead (info.BufferRead, 0, BUFFER_SIZE, Guard (new AsyncCallback (ReadCallBack)), info);
+			responseStream.BeginRead (info.BufferRead, 0, BUFFER_SIZE, Guard (new AsyncCallback (ReadCallBack)), info);
 		}
 
 		//reading async callback, when stream read operation completes
@@ -150,7 +150,7 @@ namespace MeldeRix.Updater
 				if (info.ProgressCallback != null)
 					info.ProgressCallback (info.bytesProcessed, info.dataLength);
 				//queue another read operation
-				IAsyncResult ar = responseStream.BeginRead (info.BufferRead, 0, BUFFER_SIZE, Guard (new AsyncCallback (ReadCallBack)), info);
+				responseStream.BeginRead (info.BufferRead, 0, BUFFER_SIZE, Guard (new AsyncCallback (ReadCallBack)), info);
 			}
 			else
 			{
