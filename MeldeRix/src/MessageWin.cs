@@ -371,8 +371,8 @@ namespace MeldeRix{
 		
 		private void MessageWin_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			// Character 27 is Escape. It closes the form from either the form or the message box.
-			if (e.KeyChar == (char)27)
+			// Escape closes the form from either the form or the message box.
+			if (e.KeyChar == (char)Keys.Escape)
 			{
 				this.Close();
 			}
@@ -380,7 +380,7 @@ namespace MeldeRix{
 
 		private void rtbMessage_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if (e.KeyChar == (char)27)
+			if (e.KeyChar == (char)Keys.Escape)
 			{
 				this.Close();
 			}

@@ -2102,7 +2102,7 @@ namespace MeldeRix
         }
         private void txtSearch_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if(e.KeyChar == 13 && this.txtSearch.Text.Trim().Length > 0)
+            if(e.KeyChar == (char)Keys.Return && this.txtSearch.Text.Trim().Length > 0)
             {
                 this.listSearchResults.Items.Clear();
                 this.Cursor = Cursors.WaitCursor;

@@ -98,7 +98,7 @@ namespace MeldeRixCore
 
 			if( StrTarget.Equals("sync") )
 			{
-				retVal = 401;
+				retVal = (int)EventTypes.FullSync;
 			}
 			
 			this.Type = retVal;
