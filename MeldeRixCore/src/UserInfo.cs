@@ -60,7 +60,6 @@ namespace MeldeRixCore
 
 		public delegate ServerResponse SRDelegate();
 
-		//1.1
 		public IAsyncResult BeginAuthenticate(AsyncCallback callback, Object asyncState)
 		{
 			SRDelegate theDelegate = new SRDelegate(Authenticate);
@@ -73,7 +72,6 @@ namespace MeldeRixCore
 			return theDelegate.EndInvoke(ar);
 		}
 
-		//1.1
 		public ServerResponse Authenticate()
 		{
 			WebServiceInterface wsi = new WebServiceInterface( this );
@@ -155,7 +153,6 @@ namespace MeldeRixCore
 			return true;
 		}		
 		
-		//1.1
 		//Get the current user's Favorites structure
 		public bool RefreshCurrentStructure()
 		{
@@ -167,7 +164,6 @@ namespace MeldeRixCore
 				return false;
 		}
 
-		//1.1
 		//Get the user's structure from the server
 		public ServerResponse GetServerStructure()
 		{
