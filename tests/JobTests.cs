@@ -336,9 +336,9 @@ namespace Tests
 			Assert.IsTrue(Ui.Pump(() => TestEnv.BrowserLog().Contains("/help/"), 5000));
 
 			System.Drawing.Point before = window.Location;
-			Ui.Call(window, "Form1_MouseDown", window, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
-			Ui.Call(window, "Form1_MouseMove", window, new MouseEventArgs(MouseButtons.Left, 0, 10, 10, 0));
-			Ui.Call(window, "Form1_MouseUp", window, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			Ui.Call(window, "miniGUI_MouseDown", window, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			Ui.Call(window, "miniGUI_MouseMove", window, new MouseEventArgs(MouseButtons.Left, 0, 10, 10, 0));
+			Ui.Call(window, "miniGUI_MouseUp", window, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
 			Assert.AreEqual(new System.Drawing.Point(Control.MousePosition.X - 10, Control.MousePosition.Y - 10), window.Location, "dragged from " + before);
 
 			System.Windows.Forms.Timer answer = Ui.Answer(f => Ui.Click(f, "abtnClose_Click"));

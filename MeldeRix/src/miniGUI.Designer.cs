@@ -122,7 +122,7 @@ namespace MeldeRix
         private MenuItem mnuHide;
         private MenuItem mnuQuit;
         private MenuItem menuItem8;
-        private MenuItem mnuLogin;
+        private MenuItem mnuHelp;
         private MenuItem mnuFullSync;
         private MenuItem mnuSharing;
         private MenuItem mnuPrefs;
@@ -142,8 +142,8 @@ namespace MeldeRix
         private NotifyIcon SkyNotifyIcon;
         private ContextMenu SyncContextMenu;
         private MenuItem sync_mnuFullSync;
-        private MenuItem sync_mnuSyncLocal;
-        private MenuItem sync_mnuSyncServer;
+        private MenuItem sync_mnuCheckURLs;
+        private MenuItem sync_mnuMoreOptions;
         private MenuItem menuItem1;
         private ContextMenu WebContextMenu;
         private GroupBox groupBox1;
@@ -309,9 +309,9 @@ namespace MeldeRix
             this.btnSync = new System.Windows.Forms.ToolBarButton();
             this.SyncContextMenu = new System.Windows.Forms.ContextMenu();
             this.sync_mnuFullSync = new System.Windows.Forms.MenuItem();
-            this.sync_mnuSyncLocal = new System.Windows.Forms.MenuItem();
+            this.sync_mnuCheckURLs = new System.Windows.Forms.MenuItem();
             this.menuItem1 = new System.Windows.Forms.MenuItem();
-            this.sync_mnuSyncServer = new System.Windows.Forms.MenuItem();
+            this.sync_mnuMoreOptions = new System.Windows.Forms.MenuItem();
             this.btnShare = new System.Windows.Forms.ToolBarButton();
             this.btnPrefs = new System.Windows.Forms.ToolBarButton();
             this.btnWeb = new System.Windows.Forms.ToolBarButton();
@@ -331,7 +331,7 @@ namespace MeldeRix
             this.mnuFullSync = new System.Windows.Forms.MenuItem();
             this.mnuCheckURLs = new System.Windows.Forms.MenuItem();
             this.menuItem3 = new System.Windows.Forms.MenuItem();
-            this.mnuLogin = new System.Windows.Forms.MenuItem();
+            this.mnuHelp = new System.Windows.Forms.MenuItem();
             this.mnuPrefs = new System.Windows.Forms.MenuItem();
             this.mnuSharing = new System.Windows.Forms.MenuItem();
             this.menuItem8 = new System.Windows.Forms.MenuItem();
@@ -575,8 +575,8 @@ namespace MeldeRix
             this.picShrinkWeb.TabStop = false;
             this.toolTip1.SetToolTip(this.picShrinkWeb, "Back to mini-view");
             this.picShrinkWeb.Click += new System.EventHandler(this.picShrinkWeb_Click);
-            this.picShrinkWeb.MouseEnter += new System.EventHandler(this.picShrinkFeedback_MouseEnter);
-            this.picShrinkWeb.MouseLeave += new System.EventHandler(this.picShrinkFeedback_MouseLeave);
+            this.picShrinkWeb.MouseEnter += new System.EventHandler(this.picShrinkWeb_MouseEnter);
+            this.picShrinkWeb.MouseLeave += new System.EventHandler(this.picShrinkWeb_MouseLeave);
             // 
             // labIWantTo
             // 
@@ -821,9 +821,9 @@ namespace MeldeRix
             this.picShrinkHelp.TabIndex = 7;
             this.picShrinkHelp.TabStop = false;
             this.toolTip1.SetToolTip(this.picShrinkHelp, "Back to mini-view");
-            this.picShrinkHelp.Click += new System.EventHandler(this.picShrinkLogin_Click);
-            this.picShrinkHelp.MouseEnter += new System.EventHandler(this.picShrinkLogin_MouseEnter);
-            this.picShrinkHelp.MouseLeave += new System.EventHandler(this.picShrinkLogin_MouseLeave);
+            this.picShrinkHelp.Click += new System.EventHandler(this.picShrinkHelp_Click);
+            this.picShrinkHelp.MouseEnter += new System.EventHandler(this.picShrinkHelp_MouseEnter);
+            this.picShrinkHelp.MouseLeave += new System.EventHandler(this.picShrinkHelp_MouseLeave);
             // 
             // linkTermsOfUse
             // 
@@ -1004,7 +1004,7 @@ namespace MeldeRix
             this.btnSyncClient.Size = new System.Drawing.Size(144, 19);
             this.btnSyncClient.TabIndex = 26;
             this.btnSyncClient.Text = "Replace Local Obvotor";
-            this.btnSyncClient.Click += new System.EventHandler(this.button1_Click);
+            this.btnSyncClient.Click += new System.EventHandler(this.btnSyncClient_Click);
             // 
             // labSyncExplanation
             // 
@@ -1307,9 +1307,9 @@ namespace MeldeRix
             // 
             this.SyncContextMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.sync_mnuFullSync,
-            this.sync_mnuSyncLocal,
+            this.sync_mnuCheckURLs,
             this.menuItem1,
-            this.sync_mnuSyncServer});
+            this.sync_mnuMoreOptions});
             // 
             // sync_mnuFullSync
             // 
@@ -1317,22 +1317,22 @@ namespace MeldeRix
             this.sync_mnuFullSync.Text = "Synchronize Now";
             this.sync_mnuFullSync.Click += new System.EventHandler(this.sync_mnuFullSync_Click);
             // 
-            // sync_mnuSyncLocal
+            // sync_mnuCheckURLs
             // 
-            this.sync_mnuSyncLocal.Index = 1;
-            this.sync_mnuSyncLocal.Text = "Find Broken Links...";
-            this.sync_mnuSyncLocal.Click += new System.EventHandler(this.sync_mnuSyncLocal_Click);
+            this.sync_mnuCheckURLs.Index = 1;
+            this.sync_mnuCheckURLs.Text = "Find Broken Links...";
+            this.sync_mnuCheckURLs.Click += new System.EventHandler(this.sync_mnuCheckURLs_Click);
             // 
             // menuItem1
             // 
             this.menuItem1.Index = 2;
             this.menuItem1.Text = "-";
             // 
-            // sync_mnuSyncServer
+            // sync_mnuMoreOptions
             // 
-            this.sync_mnuSyncServer.Index = 3;
-            this.sync_mnuSyncServer.Text = "More Options...";
-            this.sync_mnuSyncServer.Click += new System.EventHandler(this.sync_mnuSyncServer_Click);
+            this.sync_mnuMoreOptions.Index = 3;
+            this.sync_mnuMoreOptions.Text = "More Options...";
+            this.sync_mnuMoreOptions.Click += new System.EventHandler(this.sync_mnuMoreOptions_Click);
             // 
             // btnShare
             // 
@@ -1361,13 +1361,13 @@ namespace MeldeRix
             // 
             this.web_mnuFeedback.Index = 0;
             this.web_mnuFeedback.Text = "Send Feedback";
-            this.web_mnuFeedback.Click += new System.EventHandler(this.menuItem6_Click);
+            this.web_mnuFeedback.Click += new System.EventHandler(this.web_mnuFeedback_Click);
             // 
             // web_mnuTellaFriend
             // 
             this.web_mnuTellaFriend.Index = 1;
             this.web_mnuTellaFriend.Text = "Tell a friend about Obvotor";
-            this.web_mnuTellaFriend.Click += new System.EventHandler(this.menuItem7_Click);
+            this.web_mnuTellaFriend.Click += new System.EventHandler(this.web_mnuTellaFriend_Click);
             // 
             // btnHelp
             // 
@@ -1405,7 +1405,7 @@ namespace MeldeRix
             this.picBtnMessages.TabStop = false;
             this.toolTip1.SetToolTip(this.picBtnMessages, "You have message alerts!  Click to view");
             this.picBtnMessages.Visible = false;
-            this.picBtnMessages.Click += new System.EventHandler(this.pictureBox2_Click);
+            this.picBtnMessages.Click += new System.EventHandler(this.picBtnMessages_Click);
             // 
             // picBtnSearch
             // 
@@ -1444,7 +1444,7 @@ namespace MeldeRix
             // 
             this.SkyContextMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.mnuSync,
-            this.mnuLogin,
+            this.mnuHelp,
             this.mnuPrefs,
             this.mnuSharing,
             this.menuItem8,
@@ -1473,7 +1473,7 @@ namespace MeldeRix
             // 
             this.mnuCheckURLs.Index = 1;
             this.mnuCheckURLs.Text = "Find Broken Links...";
-            this.mnuCheckURLs.Click += new System.EventHandler(this.mnuSyncServer_Click);
+            this.mnuCheckURLs.Click += new System.EventHandler(this.mnuCheckURLs_Click);
             // 
             // menuItem3
             // 
@@ -1481,11 +1481,11 @@ namespace MeldeRix
             this.menuItem3.Text = "More Options...";
             this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
             // 
-            // mnuLogin
+            // mnuHelp
             // 
-            this.mnuLogin.Index = 1;
-            this.mnuLogin.Text = "Help";
-            this.mnuLogin.Click += new System.EventHandler(this.mnuHelp_Click);
+            this.mnuHelp.Index = 1;
+            this.mnuHelp.Text = "Help";
+            this.mnuHelp.Click += new System.EventHandler(this.mnuHelp_Click);
             // 
             // mnuPrefs
             // 
@@ -1751,10 +1751,10 @@ namespace MeldeRix
             this.Name = "miniGUI";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Obvotor";
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseDown);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.miniGUI_MouseDown);
             this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.miniGUI_KeyPress);
-            this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseUp);
-            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseMove);
+            this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.miniGUI_MouseUp);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.miniGUI_MouseMove);
             this.pnlSearchResults.ResumeLayout(false);
             this.pnlWebDetails.ResumeLayout(false);
             this.pnlShareDetails.ResumeLayout(false);
@@ -2054,7 +2054,7 @@ namespace MeldeRix
         {
             minimize();
         }
-        private void picShrinkLogin_Click(object sender, System.EventArgs e)
+        private void picShrinkHelp_Click(object sender, System.EventArgs e)
         {
             minimize();
         }
@@ -2149,7 +2149,7 @@ namespace MeldeRix
             
         }
 
-        private void pictureBox2_Click(object sender, System.EventArgs e)
+        private void picBtnMessages_Click(object sender, System.EventArgs e)
         {
             if(! picBtnMessages.Visible) return;
 
@@ -2170,7 +2170,7 @@ namespace MeldeRix
         }
 
         #region mouse over
-        private void Form1_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void miniGUI_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (isMouseDown)
             {
@@ -2180,7 +2180,7 @@ namespace MeldeRix
             }
         }
 
-        private void Form1_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void miniGUI_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if(e.Button == MouseButtons.Left)
             {
@@ -2258,12 +2258,12 @@ namespace MeldeRix
         {
             picShrinkShare.Image = (Image)rm.GetObject("toggle.gif");
         }
-        private void picShrinkLogin_MouseEnter(object sender, System.EventArgs e)
+        private void picShrinkHelp_MouseEnter(object sender, System.EventArgs e)
         {
             picShrinkHelp.Image = (Image)rm.GetObject("toggle_on.gif");
         }
 
-        private void picShrinkLogin_MouseLeave(object sender, System.EventArgs e)
+        private void picShrinkHelp_MouseLeave(object sender, System.EventArgs e)
         {
             picShrinkHelp.Image = (Image)rm.GetObject("toggle.gif");
         }
@@ -2276,12 +2276,12 @@ namespace MeldeRix
         {
             picShrinkSync.Image = (Image)rm.GetObject("toggle.gif");
         }
-        private void picShrinkFeedback_MouseEnter(object sender, System.EventArgs e)
+        private void picShrinkWeb_MouseEnter(object sender, System.EventArgs e)
         {
             picShrinkWeb.Image = (Image)rm.GetObject("toggle_on.gif");
         }
 
-        private void picShrinkFeedback_MouseLeave(object sender, System.EventArgs e)
+        private void picShrinkWeb_MouseLeave(object sender, System.EventArgs e)
         {
             picShrinkWeb.Image = (Image)rm.GetObject("toggle.gif");
         }
@@ -2337,7 +2337,7 @@ namespace MeldeRix
             SyncClient();
         }
 
-        private void mnuSyncServer_Click(object sender, System.EventArgs e)
+        private void mnuCheckURLs_Click(object sender, System.EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
             CheckURL urlcheck = new CheckURL(sky);
@@ -2372,7 +2372,7 @@ namespace MeldeRix
             SyncFull();
         }
 
-        private void sync_mnuSyncLocal_Click(object sender, System.EventArgs e)
+        private void sync_mnuCheckURLs_Click(object sender, System.EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
             CheckURL urlcheck = new CheckURL(sky);
@@ -2380,7 +2380,7 @@ namespace MeldeRix
             this.Cursor = Cursors.Default;
         }
 
-        private void sync_mnuSyncServer_Click(object sender, System.EventArgs e)
+        private void sync_mnuMoreOptions_Click(object sender, System.EventArgs e)
         {
             maximize("sync");
         }
@@ -2395,7 +2395,7 @@ namespace MeldeRix
             sky.LaunchWebsite(usr.GetSkyURL());
         }
 
-        private void menuItem6_Click(object sender, System.EventArgs e)
+        private void web_mnuFeedback_Click(object sender, System.EventArgs e)
         {
             maximize("web");
             rtbRecipients.Visible = false;
@@ -2408,7 +2408,7 @@ namespace MeldeRix
             labEnterEmails.Visible = false;
         }
 
-        private void menuItem7_Click(object sender, System.EventArgs e)
+        private void web_mnuTellaFriend_Click(object sender, System.EventArgs e)
         {
             maximize("web");
             rtbRecipients.Focus();
@@ -3761,7 +3761,7 @@ namespace MeldeRix
             }
         }
 
-        private void button1_Click(object sender, System.EventArgs e)
+        private void btnSyncClient_Click(object sender, System.EventArgs e)
         {
             DialogResult DialogResult = MessageBox.Show(this, "Are you sure you want to replace your local bookmarks?", "Confirm Advanced Sync Type", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if(DialogResult == DialogResult.Yes)

@@ -22,7 +22,7 @@ namespace MeldeRix
             minimize();
         }
 
-        private void Form1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void miniGUI_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if(e.Button == MouseButtons.Left)
             {
